@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    public class Archetype : MonoBehaviour {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(CollisionComponent))]
+    [RequireComponent(typeof(InvulnerabilityComponent))]
+    [RequireComponent(typeof(DamageComponent))]
+    public class Barrier : Archetype {
+    }
+}

@@ -1,0 +1,8 @@
+namespace PeldaNor {
+    /// <summary>
+    /// Supplies the current time as a normalized value.
+    /// </summary>
+    public interface ISystemClock {
+        float GetNormalizedTime();
+    }
+}

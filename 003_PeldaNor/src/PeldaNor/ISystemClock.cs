@@ -1,0 +1,26 @@
+namespace PeldaNor
+{
+    /// <summary>
+    /// Abstracts the time source so systems read normalized time without depending on World
+    /// directly.
+    /// </summary>
+    public interface ISystemClock
+    {
+        float GetNormalizedTime();
+    }
+
+    public class WorldSystemClock : ISystemClock
+    {
+        private readonly World world;
+
+        public WorldSystemClock(World world)
+        {
+            this.world = world;
+        }
+
+        public float GetNormalizedTime()
+        {
+            return world.GetNormalizedTime();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace PeldaNor
+{
+	public class JumpDriveActivatedEventData
+	{
+		/// <summary>
+		/// The jump drive that was activated.
+		/// </summary>
+		public JumpDriveComponent jumpDriveComponent;
+	}
+}

@@ -1,0 +1,12 @@
+namespace PeldaNor
+{
+    /// <summary>
+    /// Raised by the jump drive that fired.
+    /// </summary>
+    public class JumpDriveFiredEvent : AbstractEvent<JumpDrive>
+    {
+        public JumpDriveFiredEvent(JumpDrive source) : base(source)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(RewardComponent))]
+    public class LootDrop : Archetype {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PeldaNor
+{
+    /// <summary>
+    /// Carries no data; receiving the event is the signal itself.
+    /// </summary>
+    public class PlayerCurrencyUpdatedEventData
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(PlayerSpawnAreaComponent))]
+    public class PlayerSpawnArea : Archetype {
+    }
+}

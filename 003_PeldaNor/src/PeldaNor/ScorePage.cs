@@ -1,0 +1,5 @@
+using UnityEngine;
+using GameSparks.Core;
+
+namespace PeldaNor {
+}

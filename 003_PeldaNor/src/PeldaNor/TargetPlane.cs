@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(ClickableComponent))]
+    public class TargetPlane : Archetype {
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.Monetization;
+
+namespace PeldaNor {
+}

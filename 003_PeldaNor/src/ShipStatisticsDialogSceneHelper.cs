@@ -1,0 +1,81 @@
+using PeldaNor;
+using UnityEngine;
+
+/**
+ <summary>
+ Helper class in order to debug ShipStatisticDialog in an easier way. This method should never call gamestates, since it is
+ only a debug Scene. Also this class should only be addded to the MonoBehaviour of the
+ ShipStatisticDialog Scene.
+ </summary>
+*/
+public class ShipStatisticsDialogSceneHelper : MonoBehaviour
+{
+#pragma warning disable 0649
+
+  [Header("Configuration")]
+  [SerializeField]
+  private bool addUnitUpgrades = true;
+  [SerializeField]
+  private bool addShipLoadoutUpgrades = true;
+  [SerializeField]
+  private bool addShipUpgrades = true;
+
+#pragma warning restore 0649
+
+  private void Start()
+  {
+    var shipStatistics = Instantiate(Context.EntityPrefabRepository.ship.sciFi.frigate.wyrm);
+    shipStatistics.transform.position = new Vector3(-0.1f, -0.15f, -0.3f);
+    shipStatistics.transform.rotation = Quaternion.Euler(0, 180, 0);
+    shipStatistics.transform.localScale = new Vector3(1.65f, 1.65f, 1.65f);
+
+    UnitLogic.Initialize(shipStatistics);
+    UnitLogic.DisableThrusters(shipStatistics);
+
+    var unitUpgrades = addUnitUpgrades ? Context.UpgradeService.GetUnitUpgrades() : new System.Collections.Generic.List<UnitUpgrade>();
+    var shipLoadoutUpgrades = addShipLoadoutUpgrades ? Context.UpgradeService.GetShipLoadoutUpgrades() : defaultShipLoadoutUpgrades();
+    var shipUpgrade = addShipUpgrades ? Context.UpgradeService.GetShipUpgrades() : defaultShipUpgrades();
+
+    var dialog = FindObjectOfType<ShipStatisticsDialog>();
+    dialog.onExitSelected += OnExitSelected;
+    dialog.onTurretSelected += OnTurretSelected;
+    dialog.onShipSelected += OnShipSelected;
+
+    dialog.Show(shipStatistics, unitUpgrades, shipLoadoutUpgrades, shipUpgrade);
+  }
+
+  private System.Collections.Generic.List<ShipLoadoutUpgrade> defaultShipLoadoutUpgrades()
+  {
+    return new System.Collections.Generic.List<ShipLoadoutUpgrade>
+    {
+      new TurretUpgrade(1, Context.EntityPrefabRepository.turret.sciFi.lightPlasmaBolt, "Plasma", Context.UiPrefabRepository.turretUpgrade.lightPlasmaBolt, 100),
+      new SpawnWeaponUpgrade(2, Context.EntityPrefabRepository.spawnWeapon.sciFi.barrier, "Barrier", Context.UiPrefabRepository.spawnWeaponUpgrade.barrierShield, 100),
+      new SkillWeaponUpgrade(3, Context.EntityPrefabRepository.skillWeapon.sciFi.emergencyRepair, "Emergency Repair", Context.UiPrefabRepository.skillWeaponUpgrade.emergencyRepair, 100),
+      new SkillWeaponUpgrade(4, Context.EntityPrefabRepository.skillWeapon.sciFi.overloadReactor, "Overload Reactor", Context.UiPrefabRepository.skillWeaponUpgrade.overloadReactor, 100)
+    };
+  }
+
+  private System.Collections.Generic.List<ShipUpgrade> defaultShipUpgrades()
+  {
+    return new System.Collections.Generic.List<ShipUpgrade>
+    {
+      new ShipUpgrade(1, Context.EntityPrefabRepository.ship.sciFi.frigate.wyrm, "Wyrm", Context.UiPrefabRepository.shipUpgrade.wyrm, 25000)
+    };
+  }
+
+  private void OnExitSelected()
+  {
+    Debug.Log("Exit Selected");
+  }
+
+  private void OnTurretSelected(TurretUpgrade upgrade)
+  {
+    Debug.Log(LocalizationUtils.LocalizeOrKey(upgrade.Name) + " Selected");
+  }
+
+  private void OnShipSelected(ShipUpgrade upgrade)
+  {
+    Debug.Log(LocalizationUtils.LocalizeOrKey(upgrade.Name) + " Selected");
+  }
+
+}

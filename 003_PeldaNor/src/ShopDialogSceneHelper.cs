@@ -1,0 +1,10 @@
+using PeldaNor;
+using UnityEngine;
+
+public class ShopDialogSceneHelper : MonoBehaviour
+{
+  private void Start()
+  {
+    FindObjectOfType<ShopDialog>().Show();
+  }
+}
