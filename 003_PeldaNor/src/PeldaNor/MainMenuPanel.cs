@@ -57,7 +57,7 @@ namespace PeldaNor {
         }
 
         void OnStartButtonClicked() {
-            PeldaNor.Model.Player.PlayerSession playerSession = Context.PlayerService.Session();
+            PlayerSession playerSession = Context.PlayerService.Session();
             // Players who have not finished the tutorial go straight into the tutorial mission
             // unless showPlayerHomeOnFirstMission is set; everyone else loads the home base.
             if (!playerSession.GetPlayerProgression().Combat.TutorialCompleted && !showPlayerHomeOnFirstMission) {

@@ -1,4 +1,3 @@
-using PeldaNor.Playable;
 using UnityEngine;
 using UnityEngine.UI;
 

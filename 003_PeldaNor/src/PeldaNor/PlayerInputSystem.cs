@@ -165,7 +165,7 @@ namespace PeldaNor
                 if (
                     turret != null &&
                     playerShips.Count > 0 &&
-                    turret == playerShips[0].turrets.Contains(turret)
+                    playerShips[0].turrets.Contains(turret)
                     )
                 {
                     WeaponLogic.TriggerRangedWeapons(SystemEventBus, turret);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using PeldaNor.Attribute;
 using UnityEngine;
 
 namespace PeldaNor {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using valsanix.framework.core;
 using UnityEngine;
 
 namespace PeldaNor

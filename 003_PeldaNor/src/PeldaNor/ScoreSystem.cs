@@ -1,5 +1,4 @@
 using System;
-using valsanix.framework.core;
 using UnityEngine;
 
 namespace PeldaNor

@@ -68,7 +68,7 @@ namespace PeldaNor
 		private void AddSelectMissionEntry(Mission mission, int index, bool isLocked = false, bool lastMissionUnlocked = false)
 		{
 			// A locked mission stays LOCKED even if it is also the latest unlocked.
-			SelectMissionEntry.State state = isLocked ? SelectMissionEntry.State.LOCKED : (lastMissionUnlocked ? SelectMissionEntry.State.UNLOCKED_LAST : SelectMissionEntry.State.UNLOCKED);
+			SelectMissionEntry.State state = isLocked ? SelectMissionEntry.State.Locked : (lastMissionUnlocked ? SelectMissionEntry.State.Current : SelectMissionEntry.State.Unlocked);
 			var entry = Instantiate(missionEntry, missionContainer.transform, false);
 			entry.SetMission(mission, index, state);
 			entry.onClicked += OnSelectMissionEntryClicked;

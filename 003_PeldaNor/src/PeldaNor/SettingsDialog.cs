@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using PeldaNor.Scene;
 using I2.Loc;
 
 namespace PeldaNor

@@ -46,7 +46,7 @@ namespace PeldaNor
                 upgradePurchased = true;
 
                 NotifyUpgradeBought(upgrade.Name);
-                gameEventBus.PlayerCurrencyUpdatedEvent(new PlayerCurrencyUpdatedEventData());
+                gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
                 AnalyticsTracker.TrackEvent("BuyShipUpgrade", id.ToString());
             }
@@ -77,7 +77,7 @@ namespace PeldaNor
                 upgradeSold = true;
 
                 NotifyUpgradeSold(upgrade.Name);
-                gameEventBus.PlayerCurrencyUpdatedEvent(new PlayerCurrencyUpdatedEventData());
+                gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
                 AnalyticsTracker.TrackEvent("SellShipUpgrade", id.ToString());
             }
@@ -101,7 +101,7 @@ namespace PeldaNor
                 upgradePurchased = true;
 
                 NotifyUpgradeBought(upgrade.Name);
-                gameEventBus.PlayerCurrencyUpdatedEvent(new PlayerCurrencyUpdatedEventData());
+                gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
                 AnalyticsTracker.TrackEvent("BuyShipLoadoutUpgrade", id.ToString());
             }
@@ -131,7 +131,7 @@ namespace PeldaNor
                 upgradeSold = true;
 
                 NotifyUpgradeSold(upgrade.Name);
-                gameEventBus.PlayerCurrencyUpdatedEvent(new PlayerCurrencyUpdatedEventData());
+                gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
                 AnalyticsTracker.TrackEvent("SellShipUpgrade", id.ToString());
             }
@@ -159,8 +159,8 @@ namespace PeldaNor
 
                 // The tier is localized and appended after the purchased message.
                 NotifyUpgradeBought(upgrade.Name, LocalizationUtils.LocalizeOrKey(upgrade.Tier, true));
-                gameEventBus.PlayerShipUpdatedEvent(new PlayerShipUpdatedEventData());
-                gameEventBus.PlayerCurrencyUpdatedEvent(new PlayerCurrencyUpdatedEventData());
+                gameEventBus.PlayerShipUpdatedEvent.Invoke(new PlayerShipUpdatedEventData());
+                gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
                 AnalyticsTracker.TrackEvent("BuyUnitUpgrade", id.ToString());
             }
@@ -292,7 +292,7 @@ namespace PeldaNor
         /// </summary>
         private void NotifyUpgradeBought(string upgradeName, string tier = null)
         {
-            gameEventBus.NotificationEvent(new TextNotification(
+            gameEventBus.NotificationEvent.Invoke(new TextNotification(
                 $"{string.Format(LocalizationUtils.LocalizeOrKey(KEY_UPGRADE_PURCHASED), LocalizationUtils.LocalizeOrKey(upgradeName))}{(tier != null ? " " + tier : "")}",
                 2.5f,
                 NotificationSeverity.Information));
@@ -300,7 +300,7 @@ namespace PeldaNor
 
         private void NotifyUpgradeSold(string upgradeName, string tier = null)
         {
-            gameEventBus.NotificationEvent(new TextNotification(
+            gameEventBus.NotificationEvent.Invoke(new TextNotification(
                 $"{string.Format(LocalizationUtils.LocalizeOrKey(KEY_UPGRADE_SOLD), LocalizationUtils.LocalizeOrKey(upgradeName))}{(tier != null ? " " + tier : "")}",
                 2.5f,
                 NotificationSeverity.Information));

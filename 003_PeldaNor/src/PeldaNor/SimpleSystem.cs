@@ -1,4 +1,3 @@
-using valsanix.framework.core;
 
 namespace PeldaNor
 {

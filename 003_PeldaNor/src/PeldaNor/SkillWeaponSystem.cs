@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using valsanix.framework.core;
 using UnityEngine;
 
 namespace PeldaNor

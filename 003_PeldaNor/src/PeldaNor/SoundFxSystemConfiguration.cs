@@ -1,7 +1,4 @@
 using UnityEngine;
-using valsanix.framework.core;
-using valsanix.framework.services.audio;
-using PeldaNor.Framework;
 
 namespace PeldaNor
 {

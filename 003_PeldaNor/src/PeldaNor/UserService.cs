@@ -40,7 +40,7 @@ namespace PeldaNor {
                 });
                 onSuccess?.Invoke();
             }, (error) => {
-                gameEventBus.NotificationEvent(new TextNotification(error.json, 2.5f, NotificationSeverity.Warning));
+                gameEventBus.NotificationEvent.Invoke(new TextNotification(error.json, 2.5f, NotificationSeverity.Warning));
             });
         }
 
@@ -57,7 +57,7 @@ namespace PeldaNor {
                 });
                 onSuccess?.Invoke();
             }, (error) => {
-                gameEventBus.NotificationEvent(new TextNotification(error.json, 2.5f, NotificationSeverity.Warning));
+                gameEventBus.NotificationEvent.Invoke(new TextNotification(error.json, 2.5f, NotificationSeverity.Warning));
             });
         }
 

@@ -29,7 +29,7 @@ namespace PeldaNor
             {
                 switch (turret.fireMode)
                 {
-                    case Turret.FireMode.Sequenced:
+                    case Turret.FireMode.CycleSingle:
                         TriggerNextTurretRangedWeapon(systemEventBus, turret, target);
                         break;
                     case Turret.FireMode.Linked:

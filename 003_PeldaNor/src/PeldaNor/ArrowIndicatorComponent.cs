@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    public class ArrowIndicatorComponent : SystemComponent {
+        [HideInInspector] public ArrowMarker instancedArrowMarker;
+    }
+}

@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class AttackRunAiComponent : AiComponent {
+        public AttackRunAiConfiguration aiConfiguration;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class ClickableComponent : SystemComponent {
+        public Collider clickableCollider;
+    }
+}

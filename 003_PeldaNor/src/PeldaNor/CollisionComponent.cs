@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class CollisionComponent : SystemComponent {
+        public Collider[] collisionColliders;
+    }
+}

@@ -1,0 +1,4 @@
+namespace PeldaNor {
+    public class DestroyTargetGoalComponent : SystemComponent {
+    }
+}

@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class FactionComponent : SystemComponent {
+        public Faction faction;
+    }
+}

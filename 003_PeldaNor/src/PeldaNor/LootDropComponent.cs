@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class LootDropComponent : SystemComponent {
+        public LootDrop lootDrop;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    public class OffScreenIndicatorComponent : SystemComponent {
+        public float edgeMargin;
+        [HideInInspector] public RectTransform instancedTargetMarker;
+    }
+}

@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class PassByDefenseAiComponent : AiComponent {
+        public PassByDefenseAiConfiguration aiConfiguration;
+    }
+}

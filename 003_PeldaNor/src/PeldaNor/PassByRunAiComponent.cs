@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class PassByRunAiComponent : AiComponent {
+        public PassByRunAiConfiguration aiConfiguration;
+    }
+}

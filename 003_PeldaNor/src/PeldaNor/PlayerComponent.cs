@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class PlayerComponent : SystemComponent {
+        public int id;
+    }
+}

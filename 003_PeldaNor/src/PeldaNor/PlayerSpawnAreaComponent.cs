@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class PlayerSpawnAreaComponent : SystemComponent {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class RechargeOverTimeComponent : SystemComponent {
+        public AmountOverTimeUnitEffectConfiguration configuration;
+    }
+}

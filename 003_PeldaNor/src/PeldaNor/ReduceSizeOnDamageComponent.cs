@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class ReduceSizeOnDamageComponent : SystemComponent {
+        public float reductionX;
+        public float reductionY;
+        public float reductionZ;
+    }
+}

@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class ScoreComponent : SystemComponent {
+        public int score;
+    }
+}

@@ -1,0 +1,5 @@
+namespace PeldaNor {
+    public class SideAttackSwitchAiComponent : AiComponent {
+        public SideAttackSwitchAiConfiguration aiConfiguration;
+    }
+}

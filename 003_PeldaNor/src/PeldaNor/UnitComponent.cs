@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace PeldaNor {
+    [DisallowMultipleComponent]
+    public class UnitComponent : SystemComponent {
+        public UnitType unitType;
+
+        public enum UnitType {
+            Asteroid,
+            Fighter,
+            Corvette
+        }
+    }
+}
