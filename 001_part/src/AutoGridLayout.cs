@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 public partial class AutoGridLayout : GridLayoutGroup
 {
+    public bool m_IsColumn = true;
     public int m_Column = 1;
     public int m_Row = 1;
 

@@ -85,6 +85,10 @@ namespace PeldaNor {
             return Path.Combine(Application.persistentDataPath, fileName);
         }
 
+        public AudioSource GetMusicAudioSource() {
+            return musicAudioSource;
+        }
+
         public bool IsAudioMuted() {
             return fxAudioSource.mute;
         }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     static class Cloner
     {
-        const int MaxFillDepth = 4, MaxCopyDepth = 10;
+        const int MaxFillDepth = 4, MaxNesting = 8, MaxCopyDepth = 10;
         static readonly object Skip = new object();
         static readonly Assembly StandIn = typeof(Object).Assembly;
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
@@ -121,17 +121,19 @@ namespace UnityEngine
         }
 
         // ---- placeholders ----
+        // Fields set at run time ([HideInInspector]) stay as they are.
 
         internal static void Fill(Component c, int depth)
         {
-            if (c.GetType().Assembly != StandIn) FillFields(c, c.gameObject, depth);
+            if (c.GetType().Assembly != StandIn) FillFields(c, c.gameObject, depth, 0);
         }
 
-        static void FillFields(object o, GameObject owner, int depth)
+        // depth counts placeholder objects (to stop cycles between prefabs), nesting counts plain class values.
+        static void FillFields(object o, GameObject owner, int depth, int nesting)
         {
             foreach (var f in Fields(o.GetType()))
             {
-                if (f.DeclaringType.Assembly == StandIn) continue;
+                if (f.DeclaringType.Assembly == StandIn || f.IsDefined(typeof(HideInInspector))) continue;
                 var ft = f.FieldType;
                 var v = f.GetValue(o);
                 if (typeof(Object).IsAssignableFrom(ft))
@@ -140,10 +142,10 @@ namespace UnityEngine
                 }
                 else if (ft.IsArray) { if (v == null) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0)); }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(o, Activator.CreateInstance(ft)); }
-                else if (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && ft.IsDefined(typeof(SerializableAttribute), false) && depth < MaxFillDepth)
+                else if (ft.IsClass && !ft.IsAbstract && ft != typeof(string) && ft.IsDefined(typeof(SerializableAttribute), false) && nesting < MaxNesting)
                 {
                     if (v == null) f.SetValue(o, v = New(ft));
-                    FillFields(v, owner, depth + 1);
+                    FillFields(v, owner, depth, nesting + 1);
                 }
             }
         }

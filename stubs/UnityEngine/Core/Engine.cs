@@ -103,14 +103,14 @@ namespace UnityEngine
 
         // ---- scenes ----
 
-        internal static Scene SceneFor(int index) => scenes.TryGetValue(index, out var s) ? new Scene(index, s.name) : new Scene(-1, "");
-        internal static int IndexOf(string name) => scenes.Values.FirstOrDefault(s => s.name == name)?.index ?? -1;
 
-        internal static AsyncOperation RequestLoad(int index)
+        // LoadScene applies at the end of this frame, LoadSceneAsync at the end of the next one.
+        internal static AsyncOperation RequestLoad(int index, bool async)
         {
             if (!scenes.ContainsKey(index)) { Debug.LogError($"Scene {index} couldn't be loaded because it is not in the build settings"); return null; }
             var op = new AsyncOperation { progress = 0.9f, onComplete = () => LoadSceneNow(index) };
             Track(op);
+            if (!async) op.startFrame--;
             return op;
         }
 
@@ -179,11 +179,13 @@ namespace UnityEngine
         {
             if (obj is GameObject go)
             {
-                go.transform.parent?.children.Remove(go.transform);
+                if (go.dying) return;
                 var all = go.Hierarchy().ToList();
+                foreach (var g in all) g.dying = true;
                 go.activeSelfFlag = false;
                 Refresh(go);
                 foreach (var g in all) foreach (var c in g.components.ToArray()) if (c.awoken && !c.destroyed) Call(c, "OnDestroy");
+                go.transform.parent?.children.Remove(go.transform);
                 foreach (var g in all) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
                 objects.RemoveAll(g => g.destroyed);
             }
@@ -276,7 +278,7 @@ namespace UnityEngine
                     if (co.stack.Count == 0)
                     {
                         co.done = true;
-                        foreach (var w in coroutines.ToArray()) if (w.wait == co && !w.finished) Step(w);
+                        foreach (var waiting in coroutines.ToArray()) if (waiting.wait == co && !waiting.finished) Step(waiting);
                         return;
                     }
                     continue;
@@ -320,7 +322,6 @@ namespace UnityEngine
         internal Action onComplete;
         public bool isDone { get; private set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
 
         internal virtual void Complete()
         {

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get => objectName; set => objectName = value; }
-        public int GetInstanceID() => instanceId;
         public override string ToString() => $"{name} ({GetType().Name})";
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -54,7 +53,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfFlag = true, dormant, dontDestroyOnLoad, asset;
+        internal bool activeSelfFlag = true, dormant, dontDestroyOnLoad, asset, dying;
         public int layer;
         public string tag = "Untagged";
         public Transform transform { get; internal set; }
@@ -113,16 +112,24 @@ namespace UnityEngine
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
+        // A dormant child stands for a separate prefab, so the searches below do not enter it; inside a dormant
+        // prefab the active state is its own (activeSelf up to the prefab's root).
+        internal bool activeInPrefab => activeSelfFlag && (dormant || transform.parent == null || transform.parent.gameObject.activeInPrefab);
+
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Hierarchy().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+            includeInactive || activeInPrefab ? Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray() : new T[0];
+
+        IEnumerable<GameObject> Tree(bool includeInactive) =>
+            new[] { this }.Concat(transform.children.Select(c => c.gameObject).Where(g => !g.dormant && (includeInactive || g.activeSelfFlag))
+                .SelectMany(g => g.Tree(includeInactive)));
 
         public T GetComponentInParent<T>() => GetComponentsInParent<T>().FirstOrDefault();
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) list.AddRange(t.gameObject.GetComponents<T>());
+            for (var t = transform; t != null; t = t.gameObject.dormant ? null : t.parent)
+                if (includeInactive || t.gameObject.activeInPrefab) list.AddRange(t.gameObject.GetComponents<T>());
             return list.ToArray();
         }
 
@@ -193,6 +200,5 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-        public static void print(object message) => Debug.Log(message);
     }
 }

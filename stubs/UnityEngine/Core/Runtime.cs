@@ -25,7 +25,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { if (!Engine.Quiet) Console.Out.WriteLine(message); }
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
         public static void LogException(Exception e)
@@ -115,9 +114,7 @@ namespace UnityEngine.SceneManagement
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         internal static void OnLoaded(Scene scene) => sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
         public static Scene GetActiveScene() => Engine.activeScene;
-        public static void LoadScene(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => Engine.RequestLoad(Engine.IndexOf(sceneName));
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.RequestLoad(Engine.IndexOf(sceneName));
+        public static void LoadScene(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex, false);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.RequestLoad(sceneBuildIndex, true);
     }
 }

@@ -54,6 +54,7 @@ namespace UnityEngine
         public static Material skybox { get; set; }
         public static Rendering.AmbientMode ambientMode { get; set; }
         public static Color ambientLight { get; set; }
+        public static Color ambientSkyColor { get; set; }
     }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }

@@ -35,7 +35,7 @@ namespace UnityEngine.UI
         Image targetImage;
         public bool interactable = true;
 
-        // The Image the control is drawn with (an authored control's target graphic, on its own GameObject).
+        // The Image the control is drawn with: an authored control's target graphic, on the control's GameObject (added if missing).
         public Image image
         {
             get => targetImage ? targetImage : targetImage = GetComponent<Image>() ?? gameObject.AddComponent<Image>();
