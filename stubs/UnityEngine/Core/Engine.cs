@@ -150,8 +150,6 @@ namespace UnityEngine
             Call(c, "Start", null, false, true);
         }
 
-        internal static void Wake(GameObject go) => go.dormant = false;
-
         // Brings the components of go's hierarchy (or only `only`) in line with their active state:
         // Awake once, OnEnable / OnDisable on each change.
         internal static void Refresh(GameObject go, Component only = null)

@@ -59,10 +59,9 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components) : this(name, Engine.Building)
+        public GameObject(string name) : this(name, Engine.Building)
         {
             if (Engine.Building) Engine.MarkBuilt(this);
-            foreach (var t in components) AddComponent(t);
         }
 
         internal GameObject(string name, bool dormant, Type transformType = null)
@@ -82,7 +81,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             activeSelfFlag = value;
-            if (value && dormant && transform.parent != null) Engine.Wake(this);
+            if (value && transform.parent != null) dormant = false;
             Engine.Refresh(this);
         }
 
