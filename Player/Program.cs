@@ -43,6 +43,17 @@ public static class Program
         Animator.ClipEvents["SlideIn"] = new[] { "SlideInStarted", "SlideInFinished" };
         Animator.ClipEvents["SlideOut"] = new[] { "SlideInFinished", "SlideInStarted" };
 
+        // The prefabs' data that the game reads: each ship's hardpoints (at the ship's centre; its thrusters
+        // stay none), the fighters' guns and the asteroid catalogue.
+        var entities = (EntityPrefabRepository)Field(Resources.Load<GameInstance>("GameInstance"), "entityPrefabRepository");
+        foreach (var ship in Ships(entities.ship))
+            ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
+                Enumerable.Repeat(ship.transform, 4).ToArray();
+        foreach (var fighter in Ships(entities.ship.pirate.fighter))
+            fighter.loadout.rangedWeapons = new[] { entities.rangedWeapon.pirate.pulseLaser };
+        entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
+        entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
+
         Engine.AddScene(SceneLoader.SCENE_PRELOAD, "Preload", () =>
         {
             var canvas = Canvas();
@@ -66,8 +77,18 @@ public static class Program
         });
         Engine.AddScene(SceneLoader.SCENE_COMBAT_MISSION, "CombatMission", () =>
         {
+            // A camera above the play plane looking down; the player in the middle, the others come from
+            // the sides out of sight.
             var camera = Root<GamePlayCamera>("Main Camera");
             camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0, 10, 0);
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+            Root<PlayerSpawnArea>("PlayerSpawnArea");
+            Area<AsteroidSpawnArea>(new Vector3(-13, 0, 0), new Vector3(2, 0, 10));
+            Area<AsteroidSpawnArea>(new Vector3(13, 0, 0), new Vector3(2, 0, 10));
+            Area<FighterEnemySpawnArea>(new Vector3(0, 0, 8), new Vector3(16, 0, 2));
+            Area<CapitalEnemySpawnArea>(new Vector3(-15, 0, 4), new Vector3(2, 0, 4));
+            Area<CapitalEnemySpawnArea>(new Vector3(15, 0, 4), new Vector3(2, 0, 4));
             var canvas = Canvas();
             Root<MissionLoader>("MissionLoader");
             Link(Root<CombatMission>("CombatMission"), "canvas", canvas.GetComponent<Canvas>());
@@ -127,10 +148,12 @@ public static class Program
         Engine.Frame(FrameStep);
     }
 
-    /// <summary>The loaded scene, each active dialog or panel with the texts and buttons under it.</summary>
+    /// <summary>The loaded scene, the music, each active dialog, panel or notification with the texts, buttons and toggles under it.</summary>
     public static string Show()
     {
         var text = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
+        var music = GameInstance.Instance() ? GameInstance.Instance().GetMusicAudioSource() : null;
+        if (music != null && music.isPlaying) text.Append("  music " + music.clip.name + (music.mute ? " (muted)" : "") + "\n");
         foreach (var root in Engine.LiveRootObjects())
             foreach (var holder in root.GetComponentsInChildren<MonoBehaviour>().Where(IsDialogOrPanel))
             {
@@ -139,15 +162,16 @@ public static class Program
                              .Where(c => c.GetComponentsInParent<MonoBehaviour>().First(IsDialogOrPanel) == holder))
                 {
                     if (part is Text label && label.text.Length > 0) text.Append("    " + label.name + ": " + label.text + "\n");
-                    else if (part is Button) text.Append("    (" + part.name + ")\n");
+                    else if (part is Button) text.Append("    (" + part.name + ")" + (part.GetComponent<Image>()?.sprite is Sprite sprite ? " " + sprite.name : "") + "\n");
                     else if (part is Slider slider) text.Append("    " + part.name + ": " + slider.value.ToString("0.00") + "\n");
+                    else if (part is Toggle toggle) text.Append("    " + part.name + ": " + (toggle.isOn ? "on" : "off") + "\n");
                 }
             }
         return text.ToString();
     }
 
     static bool IsDialogOrPanel(MonoBehaviour m) =>
-        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller");
+        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget;
 
     static T Find<T>(string name) where T : Component =>
         Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).LastOrDefault(c => c.name == name)
@@ -162,6 +186,13 @@ public static class Program
         return component;
     }
 
+    static void Area<T>(Vector3 center, Vector3 size) where T : Component
+    {
+        var area = Root<T>(typeof(T).Name);
+        area.transform.position = center;
+        area.GetComponent<BoxCollider>().size = size;
+    }
+
     static GameObject Canvas()
     {
         var canvas = Root<Canvas>("Canvas").gameObject;
@@ -169,6 +200,12 @@ public static class Program
         Root<UnityEngine.EventSystems.EventSystem>("EventSystem");
         return canvas;
     }
+
+    static System.Collections.Generic.IEnumerable<Ship> Ships(object repository) =>
+        repository.GetType().GetFields().SelectMany(f => f.GetValue(repository) is Ship ship ? new[] { ship } : Ships(f.GetValue(repository)));
+
+    static object Field(object owner, string field) =>
+        owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
 
     /// <summary>A reference that the editor sets between two objects of a scene.</summary>
     static void Link(Component owner, string field, object value) =>

@@ -1,26 +1,23 @@
-// Stand-in for GameSparks.Api.Requests: the four requests the game sends, each answered at once by the in-memory GSStandInStore.
+// Stand-in for GameSparks.Api.Requests: the four requests the game sends, answered by the in-memory GSStandInStore, each answer coming back on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
+using UnityEngine;
 
 namespace GameSparks.Api.Requests
 {
     public abstract class GSTypedRequest<TResponse> where TResponse : GSTypedResponse
     {
-        /// <summary>Answers synchronously; the timeout is not needed in process.</summary>
+        /// <summary>
+        /// The store answers at once, and the answer reaches its callback during the next frame, as a
+        /// GameSparks response comes back on a later frame; the timeout is not needed in process.
+        /// </summary>
         public void Send(Action<TResponse> successCallback, Action<TResponse> errorCallback, int timeoutSeconds)
         {
             TResponse response = Answer();
-            if (response.HasErrors)
-            {
-                errorCallback?.Invoke(response);
-            }
-            else
-            {
-                successCallback?.Invoke(response);
-            }
+            Engine.Track(new AsyncOperation { onComplete = () => (response.HasErrors ? errorCallback : successCallback)?.Invoke(response) });
         }
 
         internal abstract TResponse Answer();

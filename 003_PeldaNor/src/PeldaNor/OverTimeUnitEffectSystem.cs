@@ -52,6 +52,7 @@ namespace PeldaNor
         private void StartEffect(OverTimeUnitEffectComponent overTimeComponent)
         {
             overTimeComponent.startTime = Clock.GetNormalizedTime();
+            overTimeComponent.lastAppliedTime = overTimeComponent.startTime;
             overTimeComponent.unitEffect.SetTarget(overTimeComponent.gameObject);
 
             SystemEventBus.OverTimeUnitEffectStartedEvent.Invoke(new OverTimeUnitSkillStartedEventData

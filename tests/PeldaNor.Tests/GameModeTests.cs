@@ -1,0 +1,200 @@
+using System.Collections.Generic;
+using PeldaNor;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace PeldaNor.Tests
+{
+    /// <summary>
+    /// Missions as the combat scene runs them: services from the GameInstance prefab, a mission from
+    /// MissionGenerator, the player added as MissionLoader adds it, a World started with its mode.
+    /// </summary>
+    public class GameModeTests : GameTest
+    {
+        private const MissionLocation Location = MissionLocation.HopaGreen;
+
+        public static TheoryData<string> Modes =>
+            new TheoryData<string> { "Tutorial", "SurviveTime", "DestroyTarget", "GatherResource", "FightBoss", "Leaderboard" };
+
+        [Theory]
+        [MemberData(nameof(Modes))]
+        public void EachMissionModeSpawnsAndRunsItsWorld(string mode)
+        {
+            StartGame();
+            var generator = Context.MissionService.Generator();
+            Mission mission = mode switch
+            {
+                "Tutorial" => generator.GenerateTutorialMission(Location),
+                "SurviveTime" => generator.GenerateSurviveTimeMission(1, Location),
+                "DestroyTarget" => generator.GenerateDestroyTargetMission(10, Location),
+                "GatherResource" => generator.GenerateGatherResourceMission(5, Location),
+                "FightBoss" => generator.GenerateFightBossMission(12, Location),
+                _ => generator.GenerateLeaderboardMission(Location)
+            };
+            int players = 0, units = 0;
+            Context.SystemEventBus.PlayerSpawnedEvent.Subscribe(e => players++);
+            Context.SystemEventBus.UnitSpawnedEvent.Subscribe(e => units++);
+
+            StartMission(mission);
+            Run(60f);
+
+            Assert.Equal(1, players);
+            Assert.True(units > 0);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void SurvivingTheMissionTimeAchievesTheGoalOnce()
+        {
+            StartGame();
+            Mission mission = Context.MissionService.Generator().GenerateSurviveTimeMission(1, Location);
+            int achieved = 0;
+            Context.SystemEventBus.GoalAchievedEvent.Subscribe(e => achieved++);
+
+            StartMission(mission);
+            Run(29.5f);
+            Assert.Equal(0, achieved);
+            Run(1f);
+            Assert.Equal(1, achieved);
+            Run(10f);
+            Assert.Equal(1, achieved);
+        }
+
+        [Fact]
+        public void DestroyedTargetsCountTowardTheDestroyTargetGoal()
+        {
+            StartGame();
+            // Difficulty 1: two targets, the first after 12.5 s, then one every 9 s.
+            Mission mission = Context.MissionService.Generator().GenerateDestroyTargetMission(1, Location);
+            var harvester = Context.EntityPrefabRepository.ship.pirate.industrial.harvester;
+            harvester.GetComponent<CollisionComponent>().collisionColliders = new Collider[] { harvester.gameObject.AddComponent<BoxCollider>() };
+            var counts = new List<int>();
+            int achieved = 0;
+            Context.SystemEventBus.GoalTargetDestroyedEvent.Subscribe(e => counts.Add(e.currentTargetsDestroyed));
+            Context.SystemEventBus.GoalAchievedEvent.Subscribe(e => achieved++);
+
+            StartMission(mission);
+            Run(13f);
+            var decoy = new GameObject("Decoy");
+            decoy.transform.position = new Vector3(50, 0, 50);
+            decoy.AddComponent<HealthComponent>().currentHealth = 10;
+            Collidable(decoy, Context.EntityPrefabRepository.faction.enemy);
+            Shoot(decoy);
+            Shoot(Object.FindObjectOfType<DestroyTargetGoalComponent>().gameObject);
+            Run(0.5f);
+            Assert.True(decoy == null);
+            Assert.Equal(new[] { 0, 1 }, counts);
+            Assert.Equal(0, achieved);
+
+            Run(9f);
+            Shoot(Object.FindObjectOfType<DestroyTargetGoalComponent>().gameObject);
+            Run(0.5f);
+            Assert.Equal(new[] { 0, 1, 2 }, counts);
+            Assert.Equal(1, achieved);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void SceneModePlaysItsMusicAndMovesItsObjects()
+        {
+            StartGame();
+            var music = Resources.Load<AudioClip>("Music");
+            var skycube = new GameObject("Skycube").AddComponent<MovementComponent>();
+            skycube.angularVelocity = new Vector3(0, 10, 0);
+
+            Context.World = new World(Context.SystemEventBus);
+            Context.World.Start(SceneGameMode.Default(music));
+            Run(1f);
+
+            var source = GameInstance.Instance().GetMusicAudioSource();
+            Assert.Same(music, source.clip);
+            Assert.True(source.isPlaying);
+            Assert.True(skycube.transform.eulerAngles.y > 5f);
+        }
+
+        private static void StartGame()
+        {
+            Object.Instantiate(Resources.Load<GameInstance>("GameInstance"));
+            FillCatalogue(Context.EntityPrefabRepository);
+            // The combat scene's camera, HUD canvas and spawn areas, each area apart from the others.
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            new GameObject("Canvas").AddComponent<Canvas>();
+            SpawnArea<PlayerSpawnArea>(new Vector3(0, 0, -10));
+            SpawnArea<AsteroidSpawnArea>(new Vector3(-20, 0, 0));
+            SpawnArea<FighterEnemySpawnArea>(new Vector3(20, 0, 0));
+            SpawnArea<CapitalEnemySpawnArea>(new Vector3(0, 0, 20));
+        }
+
+        private static void StartMission(Mission mission)
+        {
+            var configuration = (CombatGameModeConfiguration)mission.GetGameMode().Configuration;
+            Context.MissionService.AddPlayer(Context.PlayerService.Session().GetPlayerProgression(), configuration);
+            Context.World = new World(Context.SystemEventBus);
+            Context.World.Start(mission.GetGameMode());
+        }
+
+        // The inspector fills the catalogue; the blank prefabs get what the spawners and the AI read:
+        // asteroids, a weapon and a turret with a weapon on each ship, hardpoints for any loadout.
+        private static void FillCatalogue(EntityPrefabRepository repository)
+        {
+            repository.asteroid.easy = new[] { Resources.Load<Asteroid>("EasyAsteroid") };
+            repository.asteroid.hard = new[] { Resources.Load<Asteroid>("HardAsteroid") };
+            var laser = repository.rangedWeapon.pirate.pulseLaser;
+            var turrets = repository.turret.pirate;
+            foreach (var turret in new[] { turrets.singlePulseLaser, turrets.dualPulseLaser, turrets.plasmaBolt, turrets.antimatter })
+                turret.rangedWeapons = new[] { Object.Instantiate(laser, turret.transform) };
+            var pirate = repository.ship.pirate;
+            var sciFi = repository.ship.sciFi;
+            foreach (var ship in new[] { pirate.fighter.raider, pirate.fighter.buccaneer, pirate.fighter.corsair,
+                pirate.corvette.hammerhead, pirate.corvette.stortebeker, pirate.corvette.cavendish,
+                pirate.cruiser.willianKid, pirate.cruiser.rackham, pirate.cruiser.blackbeard, pirate.cruiser.anneBonny,
+                pirate.industrial.harvester, pirate.industrial.advancedHarvester,
+                sciFi.frigate.rhino, sciFi.frigate.wyrm, sciFi.frigate.echion, sciFi.frigate.predator, sciFi.destroyer.vanguard })
+            {
+                ship.loadout.rangedWeapons = new[] { laser };
+                ship.loadout.turrets = new[] { turrets.singlePulseLaser };
+                ship.hardpoints.rangedWeapons = Hardpoints(ship);
+                ship.hardpoints.turrets = Hardpoints(ship);
+                ship.hardpoints.spawnWeapons = Hardpoints(ship);
+                ship.hardpoints.skillWeapons = Hardpoints(ship);
+            }
+        }
+
+        private static Transform[] Hardpoints(Ship ship)
+        {
+            var hardpoints = new Transform[3];
+            for (int i = 0; i < hardpoints.Length; i++)
+            {
+                hardpoints[i] = new GameObject("Hardpoint").transform;
+                hardpoints[i].SetParent(ship.transform, false);
+            }
+            return hardpoints;
+        }
+
+        private static void SpawnArea<T>(Vector3 position) where T : Archetype
+        {
+            var area = new GameObject(typeof(T).Name);
+            area.transform.position = position;
+            area.AddComponent<BoxCollider>();
+            area.AddComponent<T>();
+        }
+
+        /// <summary>A player's shot that destroys what it hits, fired onto the target.</summary>
+        private static void Shoot(GameObject target)
+        {
+            var shot = new GameObject("Shot");
+            shot.transform.position = target.transform.position;
+            var damage = shot.AddComponent<DamageComponent>();
+            damage.destroyOther = true;
+            damage.destroySelf = true;
+            Collidable(shot, Context.EntityPrefabRepository.faction.player);
+        }
+
+        private static void Collidable(GameObject unit, Faction faction)
+        {
+            unit.AddComponent<FactionComponent>().faction = faction;
+            unit.AddComponent<CollisionComponent>().collisionColliders = new Collider[] { unit.AddComponent<BoxCollider>() };
+        }
+    }
+}

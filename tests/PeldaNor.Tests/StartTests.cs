@@ -1,0 +1,190 @@
+using System.IO;
+using System.Linq;
+using GameSparks.Core;
+using I2.Loc;
+using PeldaNor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace PeldaNor.Tests
+{
+    /// <summary>
+    /// The game as its players start it: the host's scene table, the preload scene, GameInstance and
+    /// the main menu's jobs, clicked through their buttons.
+    /// </summary>
+    public class StartTests : GameTest
+    {
+        private static void Boot()
+        {
+            // Context outlives a test; it is cleared so that only this start can fill it.
+            foreach (var field in typeof(Context).GetFields()) field.SetValue(null, null);
+            Program.SetUp();
+            Engine.Boot();
+        }
+
+        /// <summary>A restart of the player on the same save folder, up to the main menu.</summary>
+        private static void StartPlayer()
+        {
+            Engine.Reset();
+            Engine.Quiet = true;
+            Boot();
+            Wait(1f);
+        }
+
+        private static void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds; t += Step) Engine.Frame(Step);
+        }
+
+        private static T Find<T>(string name) where T : Component =>
+            Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).Last(c => c.name == name);
+
+        private static void Click(string name)
+        {
+            Find<Button>(name).onClick.Invoke();
+            Engine.Frame(Step);
+        }
+
+        private static string Scene() => SceneManager.GetActiveScene().name;
+
+        private static string Notification() =>
+            Object.FindObjectOfType<TextNotificationWidget>()?.GetComponentInChildren<Text>().text;
+
+        private static bool Saved(string file) => File.Exists(Path.Combine(Application.persistentDataPath, file));
+
+        [Fact]
+        public void ThePreloadShowsItsProgressAndReachesTheMainMenuWithEveryContextFieldAndItsMusic()
+        {
+            Boot();
+            Engine.Frame(Step);
+            Assert.Equal("Preload", Scene());
+            Assert.InRange(Object.FindObjectOfType<PreloadDialog>().GetProgress(), 0.01f, 0.99f);
+
+            Wait(1f);
+            Assert.Equal("MainMenu", Scene());
+            Assert.All(typeof(Context).GetFields(), field => Assert.NotNull(field.GetValue(null)));
+            AudioSource music = GameInstance.Instance().GetMusicAudioSource();
+            Assert.True(music.isPlaying);
+            Assert.Same(Context.AudioPrefabRepository.lightYearsV001Looping, music.clip);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void StartPlaysTheTutorialUntilCompletedAndThenOpensTheHangarAfterARestart()
+        {
+            StartPlayer();
+            Click("startButton");
+            Wait(1f);
+            Assert.Equal("CombatMission", Scene());
+            Assert.IsType<TutorialGameMode>(Context.PlayerService.Session().GetCurrentMission().GetGameMode());
+            Assert.NotNull(Object.FindObjectOfType<PlayerComponent>());
+
+            Wait(50f);
+            Click("continueButton");
+            Wait(1f);
+            Assert.Equal("PlayerHome", Scene());
+            Assert.Empty(Engine.Exceptions);
+
+            StartPlayer();
+            Assert.True(Context.PlayerService.Session().GetPlayerProgression().Combat.TutorialCompleted);
+            Click("startButton");
+            Wait(1f);
+            Assert.Equal("PlayerHome", Scene());
+        }
+
+        [Fact]
+        public void ACodeEnteredInTheDialogChangesTheSavedProgression()
+        {
+            StartPlayer();
+            Click("settingsButton");
+            Click("enterCodeButton");
+            Find<InputField>("codeValue").text = "sz-braderio4";
+            Click("validateButton");
+            Assert.Null(Object.FindObjectOfType<EnterCodeDialog>());
+            Assert.Equal("CodeService/CodeAppliedMessagesz-braderio4", Notification());
+
+            StartPlayer();
+            PlayerProgression progression = Context.PlayerService.Session().GetPlayerProgression();
+            Assert.True(progression.Combat.TutorialCompleted);
+            Assert.Equal(1000000, progression.Currency.GetCurrentCredits());
+        }
+
+        [Fact]
+        public void AnEmptyOrUnknownCodeGivesTheInvalidCodeNotificationAndSavesNothing()
+        {
+            StartPlayer();
+            Click("settingsButton");
+            Click("enterCodeButton");
+            foreach (var code in new[] { "", "SZ-RESET" })
+            {
+                Find<InputField>("codeValue").text = code;
+                Click("validateButton");
+                Assert.Equal("CodeService/InvalidCodeMessage", Notification());
+                Assert.NotNull(Object.FindObjectOfType<EnterCodeDialog>());
+            }
+            Assert.False(Saved("player.save"));
+        }
+
+        [Fact]
+        public void SettingsChooseTheLanguageAndMuteTheSoundAndTheMusicThatMusicSystemPlays()
+        {
+            StartPlayer();
+            AudioSource music = GameInstance.Instance().GetMusicAudioSource();
+            Click("settingsButton");
+            Click("spanishButton");
+            Assert.Equal("es", LocalizationManager.CurrentLanguageCode);
+            Assert.Equal("selectedLanguageSprite", Find<Button>("spanishButton").image.sprite.name);
+
+            Find<Toggle>("musicToggle").isOn = false;
+            Find<Toggle>("soundToggle").isOn = false;
+            Assert.True(music.mute);
+            Assert.True(GameInstance.Instance().IsAudioMuted());
+
+            Find<Toggle>("musicToggle").isOn = true;
+            Assert.False(music.mute);
+            Assert.True(music.isPlaying);
+        }
+
+        [Fact]
+        public void LoginRefusesAnEmptyFieldAndSavesTheUserItLogsIn()
+        {
+            GSStandInStore.Reset();
+            StartPlayer();
+            Context.UserService.Register("ann", "secret", "Ann", null);
+            File.Delete(Path.Combine(Application.persistentDataPath, "user.save"));
+            StartPlayer();
+
+            Click("loginButton");
+            var dialog = Object.FindObjectOfType<UserLoginDialog>();
+            Button login = dialog.GetComponentsInChildren<Button>().Single(b => b.name == "loginButton");
+            Find<InputField>("usernameValue").text = "ann";
+            login.onClick.Invoke();
+            Assert.Equal("UserLoginDialog/ValidationMessage", Notification());
+            Assert.False(Saved("user.save"));
+
+            Find<InputField>("passwordValue").text = "secret";
+            login.onClick.Invoke();
+            Engine.Frame(Step);
+            Assert.False(dialog.gameObject.activeSelf);
+            Assert.Equal("Ann", Context.UserService.GetUser().alias);
+
+            StartPlayer();
+            Assert.DoesNotContain(Object.FindObjectsOfType<Button>(), b => b.name == "loginButton");
+        }
+
+        [Fact]
+        public void CreditsOpenAndCloseAndQuitEndsThePlayer()
+        {
+            StartPlayer();
+            Click("creditsButton");
+            Assert.NotNull(Object.FindObjectOfType<CreditsDialog>());
+            Click("backButton");
+            Assert.Null(Object.FindObjectOfType<CreditsDialog>());
+
+            Click("quitButton");
+            Assert.True(Engine.QuitRequested);
+        }
+    }
+}
