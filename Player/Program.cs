@@ -44,15 +44,17 @@ public static class Program
         Animator.ClipEvents["SlideOut"] = new[] { "SlideInFinished", "SlideInStarted" };
 
         // The prefabs' data that the game reads: each ship's hardpoints (at the ship's centre; its thrusters
-        // stay none), the fighters' guns and the asteroid catalogue.
+        // stay none), the fighters' guns, the asteroid catalogue and the damage of the barriers that spawn weapons raise.
         var entities = (EntityPrefabRepository)Field(Resources.Load<GameInstance>("GameInstance"), "entityPrefabRepository");
-        foreach (var ship in Ships(entities.ship))
+        foreach (var ship in All<Ship>(entities.ship))
             ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
                 Enumerable.Repeat(ship.transform, 4).ToArray();
-        foreach (var fighter in Ships(entities.ship.pirate.fighter))
+        foreach (var fighter in All<Ship>(entities.ship.pirate.fighter))
             fighter.loadout.rangedWeapons = new[] { entities.rangedWeapon.pirate.pulseLaser };
         entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
         entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
+        foreach (var weapon in All<SpawnWeapon>(entities.spawnWeapon))
+            weapon.GetComponent<SpawnWeaponComponent>().archetype.gameObject.AddComponent<DamageComponent>();
 
         Engine.AddScene(SceneLoader.SCENE_PRELOAD, "Preload", () =>
         {
@@ -84,6 +86,11 @@ public static class Program
             camera.transform.position = new Vector3(0, 10, 0);
             camera.transform.rotation = Quaternion.Euler(90, 0, 0);
             Root<PlayerSpawnArea>("PlayerSpawnArea");
+            // The plane that catches the taps aimed at open space.
+            var plane = Root<TargetPlane>("TargetPlane");
+            var planeCollider = plane.gameObject.AddComponent<BoxCollider>();
+            planeCollider.size = new Vector3(40, 0, 30);
+            plane.GetComponent<ClickableComponent>().clickableCollider = planeCollider;
             Area<AsteroidSpawnArea>(new Vector3(-13, 0, 0), new Vector3(2, 0, 10));
             Area<AsteroidSpawnArea>(new Vector3(13, 0, 0), new Vector3(2, 0, 10));
             Area<FighterEnemySpawnArea>(new Vector3(0, 0, 8), new Vector3(16, 0, 2));
@@ -201,8 +208,8 @@ public static class Program
         return canvas;
     }
 
-    static System.Collections.Generic.IEnumerable<Ship> Ships(object repository) =>
-        repository.GetType().GetFields().SelectMany(f => f.GetValue(repository) is Ship ship ? new[] { ship } : Ships(f.GetValue(repository)));
+    static System.Collections.Generic.IEnumerable<T> All<T>(object repository) =>
+        repository.GetType().GetFields().SelectMany(f => f.GetValue(repository) is T item ? new[] { item } : All<T>(f.GetValue(repository)));
 
     static object Field(object owner, string field) =>
         owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
