@@ -44,17 +44,49 @@ public static class Program
         Animator.ClipEvents["SlideOut"] = new[] { "SlideInFinished", "SlideInStarted" };
 
         // The prefabs' data that the game reads: each ship's hardpoints (at the ship's centre; its thrusters
-        // stay none), the fighters' guns, the asteroid catalogue and the damage of the barriers that spawn weapons raise.
+        // stay none), health and energy, the guns' damage, cost, pace and range, the turrets' turning and guns, the fighters' guns, the asteroid catalogue and the damage of the barriers that spawn weapons raise.
         var entities = (EntityPrefabRepository)Field(Resources.Load<GameInstance>("GameInstance"), "entityPrefabRepository");
         foreach (var ship in All<Ship>(entities.ship))
+        {
             ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
                 Enumerable.Repeat(ship.transform, 4).ToArray();
+            var health = ship.GetComponent<HealthComponent>();
+            health.currentHealth = health.maxHealth = 100;
+            var energy = ship.GetComponent<EnergyComponent>();
+            energy.currentEnergy = energy.maxEnergy = 100;
+        }
+        foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
+        {
+            var gun = weapon.GetComponent<RangedWeaponComponent>();
+            (gun.damage, gun.energyCost, gun.cooldown, gun.speed, gun.lifespan) = (10, 5, 0.5f, 20, 2);
+        }
+        foreach (var turret in All<Turret>(entities.turret))
+        {
+            turret.rangedWeapons = new[] { UnityEngine.Object.Instantiate(entities.rangedWeapon.pirate.pulseLaser, turret.transform) };
+            turret.GetComponent<TurretComponent>().rotationSpeed = 180;
+        }
         foreach (var fighter in All<Ship>(entities.ship.pirate.fighter))
             fighter.loadout.rangedWeapons = new[] { entities.rangedWeapon.pirate.pulseLaser };
         entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
         entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
         foreach (var weapon in All<SpawnWeapon>(entities.spawnWeapon))
             weapon.GetComponent<SpawnWeaponComponent>().archetype.gameObject.AddComponent<DamageComponent>();
+
+        // Each unit's hull collider, and the factions' physics layers: a faction's own objects, and the
+        // asteroids among themselves, do not meet.
+        foreach (var unit in All<Archetype>(entities).Concat(entities.asteroid.easy).Concat(entities.asteroid.hard)
+                     .Concat(All<RangedWeapon>(entities.rangedWeapon).Select(gun => gun.GetComponent<RangedWeaponComponent>().projectile)))
+            if (unit.GetComponent<CollisionComponent>() is CollisionComponent collision)
+                collision.collisionColliders = new Collider[] { unit.gameObject.AddComponent<BoxCollider>() };
+        var layer = 8;
+        foreach (var faction in new[] { entities.faction.player, entities.faction.enemy, entities.faction.environment })
+        {
+            (faction.destructiblePhysicsLayer, faction.nonDestructiblePhysicsLayer) = (layer, layer + 1);
+            Physics.IgnoreLayerCollision(layer, layer);
+            Physics.IgnoreLayerCollision(layer, layer + 1);
+            Physics.IgnoreLayerCollision(layer + 1, layer + 1);
+            layer += 2;
+        }
 
         Engine.AddScene(SceneLoader.SCENE_PRELOAD, "Preload", () =>
         {
@@ -208,8 +240,12 @@ public static class Program
         return canvas;
     }
 
+    /// <summary>The prefabs of type T in a catalogue and its nested groups.</summary>
     static System.Collections.Generic.IEnumerable<T> All<T>(object repository) =>
-        repository.GetType().GetFields().SelectMany(f => f.GetValue(repository) is T item ? new[] { item } : All<T>(f.GetValue(repository)));
+        repository.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.GetValue(repository))
+            .SelectMany(value => value is T item ? new[] { item }
+                : value != null && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().IsClass ? All<T>(value)
+                : Enumerable.Empty<T>());
 
     static object Field(object owner, string field) =>
         owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);

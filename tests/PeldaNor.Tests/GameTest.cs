@@ -26,9 +26,10 @@ namespace PeldaNor.Tests
 
         public void Dispose()
         {
+            // The scene roots destroy their own World; a World that a test started is destroyed here.
+            Engine.Reset();
             Context.World?.Destroy();
             Context.World = null;
-            Engine.Reset();
             Directory.Delete(Application.persistentDataPath, true);
         }
 

@@ -150,14 +150,21 @@ namespace UnityEngine
             }
         }
 
+        // The stand-in's rule for a placeholder of a component: the engine's own controls, and a game's
+        // panel, bar or button (outside a prefab catalogue), are children alive with their owner; a
+        // GameObject or any other game class is a prefab, dormant until instantiated or activated.
+        static bool AliveChild(Type t, GameObject owner) =>
+            t != typeof(GameObject) && (t.Assembly == StandIn
+                || (new[] { "Panel", "Bar", "Button" }.Any(t.Name.EndsWith)
+                    && owner != null && !owner.components.Any(c => c.GetType().Name.EndsWith("Repository"))));
+
         internal static Object Placeholder(Type t, string name, GameObject owner, int depth)
         {
             if (depth >= MaxFillDepth || t.IsAbstract || t == typeof(Object) || t == typeof(Component)
                 || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
-                bool standIn = t.Assembly == StandIn && t != typeof(GameObject);
-                var g = new GameObject(name, !standIn, owner?.transform.GetType());
+                var g = new GameObject(name, !AliveChild(t, owner), owner?.transform.GetType());
                 if (owner != null) g.transform.SetParentRaw(owner.transform);
                 var result = t == typeof(GameObject) ? g : (Object)g.AddComponent(t);
                 foreach (var c in g.components.ToArray()) Fill(c, depth + 1);

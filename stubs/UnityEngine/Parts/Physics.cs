@@ -113,6 +113,15 @@ namespace UnityEngine
             return tmin <= tmax && tmin >= 0;
         }
 
+        // The layer collision matrix of the project's physics settings.
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            foreach (var pair in new[] { (layer1, layer2), (layer2, layer1) })
+                if (ignore) ignored.Add(pair); else ignored.Remove(pair);
+        }
+
         // Called by the frame loop once a frame after the Updates: each pair of live colliders on different GameObjects,
         // at least one a trigger, whose world boxes overlap now and did not at the previous call gets OnTriggerEnter on both sides.
         // (No Rigidbody is needed here; the game has none.)
@@ -126,7 +135,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !Overlap(boxes[i], boxes[j])) continue;
+                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || ignored.Contains((a.gameObject.layer, b.gameObject.layer))
+                        || !Overlap(boxes[i], boxes[j])) continue;
                     now.Add((a, b));
                     now.Add((b, a));
                     if (!touching.Contains((a, b))) entered.Add((a, b));
