@@ -172,12 +172,14 @@ public static class Program
                 return;
             case "scene":
                 var types = string.Join(" ", words.Skip(1)).Split(' ');
+                // One blank object a component, under the scene's canvas.
                 Engine.AddScene(TestScene, "Test", () =>
                 {
-                    var root = new GameObject("Test");
+                    var canvas = Canvas();
                     foreach (var name in types)
-                        root.AddComponent(typeof(World).Assembly.GetType("PeldaNor." + name) ?? typeof(World).Assembly.GetType(name)
-                                          ?? throw new ArgumentException("no component " + name));
+                        new GameObject(name).AddComponent(typeof(World).Assembly.GetType("PeldaNor." + name) ?? typeof(World).Assembly.GetType(name)
+                                                          ?? throw new ArgumentException("no component " + name))
+                            .transform.SetParent(canvas.transform, false);
                 });
                 SceneManager.LoadScene(TestScene);
                 break;
