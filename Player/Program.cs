@@ -53,7 +53,7 @@ public static class Program
             var health = ship.GetComponent<HealthComponent>();
             health.currentHealth = health.maxHealth = 100;
             var energy = ship.GetComponent<EnergyComponent>();
-            energy.currentEnergy = energy.maxEnergy = 100;
+            (energy.currentEnergy, energy.maxEnergy, energy.rechargeAmount, energy.rechargeFrequency) = (100, 100, 5, 1);
         }
         foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
         {
