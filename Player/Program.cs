@@ -44,7 +44,9 @@ public static class Program
         Animator.ClipEvents["SlideOut"] = new[] { "SlideInFinished", "SlideInStarted" };
 
         // The prefabs' data that the game reads: each ship's hardpoints (at the ship's centre; its thrusters
-        // stay none), health and energy, the guns' damage, cost, pace and range, the turrets' turning and guns, the fighters' guns, the asteroid catalogue and the damage of the barriers that spawn weapons raise.
+        // stay none), health and energy; the guns' damage, cost, pace and range; the turrets' turning and
+        // guns; a turret on each ship and a gun on each fighter; the asteroid catalogue; and the damage of
+        // the barriers that spawn weapons raise.
         var entities = (EntityPrefabRepository)Field(Resources.Load<GameInstance>("GameInstance"), "entityPrefabRepository");
         foreach (var ship in All<Ship>(entities.ship))
         {
@@ -54,6 +56,7 @@ public static class Program
             health.currentHealth = health.maxHealth = 100;
             var energy = ship.GetComponent<EnergyComponent>();
             (energy.currentEnergy, energy.maxEnergy, energy.rechargeAmount, energy.rechargeFrequency) = (100, 100, 5, 1);
+            ship.loadout.turrets = new[] { entities.turret.pirate.singlePulseLaser };
         }
         foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
         {

@@ -67,8 +67,6 @@ namespace PeldaNor.Tests
             StartGame();
             // Difficulty 1: two targets, the first after 12.5 s, then one every 9 s.
             Mission mission = Context.MissionService.Generator().GenerateDestroyTargetMission(1, Location);
-            var harvester = Context.EntityPrefabRepository.ship.pirate.industrial.harvester;
-            harvester.GetComponent<CollisionComponent>().collisionColliders = new Collider[] { harvester.gameObject.AddComponent<BoxCollider>() };
             var counts = new List<int>();
             int achieved = 0;
             Context.SystemEventBus.GoalTargetDestroyedEvent.Subscribe(e => counts.Add(e.currentTargetsDestroyed));
@@ -115,8 +113,9 @@ namespace PeldaNor.Tests
 
         private static void StartGame()
         {
+            // The host's prefab data: guns, turrets, hardpoints, asteroids, hull colliders, factions.
+            Program.SetUp();
             Object.Instantiate(Resources.Load<GameInstance>("GameInstance"));
-            FillCatalogue(Context.EntityPrefabRepository);
             // The combat scene's camera, HUD canvas and spawn areas, each area apart from the others.
             new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
             new GameObject("Canvas").AddComponent<Canvas>();
@@ -132,44 +131,6 @@ namespace PeldaNor.Tests
             Context.MissionService.AddPlayer(Context.PlayerService.Session().GetPlayerProgression(), configuration);
             Context.World = new World(Context.SystemEventBus);
             Context.World.Start(mission.GetGameMode());
-        }
-
-        // The inspector fills the catalogue; the blank prefabs get what the spawners and the AI read:
-        // asteroids, a weapon and a turret with a weapon on each ship, hardpoints for any loadout.
-        private static void FillCatalogue(EntityPrefabRepository repository)
-        {
-            repository.asteroid.easy = new[] { Resources.Load<Asteroid>("EasyAsteroid") };
-            repository.asteroid.hard = new[] { Resources.Load<Asteroid>("HardAsteroid") };
-            var laser = repository.rangedWeapon.pirate.pulseLaser;
-            var turrets = repository.turret.pirate;
-            foreach (var turret in new[] { turrets.singlePulseLaser, turrets.dualPulseLaser, turrets.plasmaBolt, turrets.antimatter })
-                turret.rangedWeapons = new[] { Object.Instantiate(laser, turret.transform) };
-            var pirate = repository.ship.pirate;
-            var sciFi = repository.ship.sciFi;
-            foreach (var ship in new[] { pirate.fighter.raider, pirate.fighter.buccaneer, pirate.fighter.corsair,
-                pirate.corvette.hammerhead, pirate.corvette.stortebeker, pirate.corvette.cavendish,
-                pirate.cruiser.willianKid, pirate.cruiser.rackham, pirate.cruiser.blackbeard, pirate.cruiser.anneBonny,
-                pirate.industrial.harvester, pirate.industrial.advancedHarvester,
-                sciFi.frigate.rhino, sciFi.frigate.wyrm, sciFi.frigate.echion, sciFi.frigate.predator, sciFi.destroyer.vanguard })
-            {
-                ship.loadout.rangedWeapons = new[] { laser };
-                ship.loadout.turrets = new[] { turrets.singlePulseLaser };
-                ship.hardpoints.rangedWeapons = Hardpoints(ship);
-                ship.hardpoints.turrets = Hardpoints(ship);
-                ship.hardpoints.spawnWeapons = Hardpoints(ship);
-                ship.hardpoints.skillWeapons = Hardpoints(ship);
-            }
-        }
-
-        private static Transform[] Hardpoints(Ship ship)
-        {
-            var hardpoints = new Transform[3];
-            for (int i = 0; i < hardpoints.Length; i++)
-            {
-                hardpoints[i] = new GameObject("Hardpoint").transform;
-                hardpoints[i].SetParent(ship.transform, false);
-            }
-            return hardpoints;
         }
 
         private static void SpawnArea<T>(Vector3 position) where T : Archetype
