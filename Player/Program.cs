@@ -56,6 +56,7 @@ public static class Program
             health.currentHealth = health.maxHealth = 100;
             var energy = ship.GetComponent<EnergyComponent>();
             (energy.currentEnergy, energy.maxEnergy, energy.rechargeAmount, energy.rechargeFrequency) = (100, 100, 5, 1);
+            ship.GetComponent<RechargeOverTimeComponent>().configuration = new AmountOverTimeUnitEffectConfiguration { amount = 5, frequency = 1, permanent = true };
             ship.loadout.turrets = new[] { entities.turret.pirate.singlePulseLaser };
         }
         foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
@@ -68,10 +69,30 @@ public static class Program
             turret.rangedWeapons = new[] { UnityEngine.Object.Instantiate(entities.rangedWeapon.pirate.pulseLaser, turret.transform) };
             turret.GetComponent<TurretComponent>().rotationSpeed = 180;
         }
+        // Each ship's class, from its catalogue group.
+        foreach (var (group, unitType) in new (object, UnitComponent.UnitType)[] {
+                     (entities.ship.pirate.fighter, UnitComponent.UnitType.Fighter), (entities.ship.pirate.corvette, UnitComponent.UnitType.Corvette),
+                     (entities.ship.pirate.cruiser, UnitComponent.UnitType.Cruiser), (entities.ship.pirate.industrial, UnitComponent.UnitType.Industrial),
+                     (entities.ship.sciFi.frigate, UnitComponent.UnitType.Frigate), (entities.ship.sciFi.destroyer, UnitComponent.UnitType.Destroyer) })
+            foreach (var ship in All<Ship>(group))
+                ship.GetComponent<UnitComponent>().unitType = unitType;
         foreach (var fighter in All<Ship>(entities.ship.pirate.fighter))
             fighter.loadout.rangedWeapons = new[] { entities.rangedWeapon.pirate.pulseLaser };
         entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
         entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
+        // The support weapons: uses, pace, cost, and their effects (an instant amount, then the same kind over five seconds).
+        foreach (var (weapon, instant, overTime) in new[] {
+                     (entities.skillWeapon.sciFi.emergencyRepair, UnitEffectBuilder.EffectType.Repair, UnitEffectBuilder.EffectType.RepairOverTime),
+                     (entities.skillWeapon.sciFi.overloadReactor, UnitEffectBuilder.EffectType.Recharge, UnitEffectBuilder.EffectType.RechargeOverTime) })
+        {
+            var skill = weapon.GetComponent<SkillWeaponComponent>();
+            (skill.cooldown, skill.energyCost) = (5, 10);
+            skill.effects = new System.Collections.Generic.List<UnitEffectBuilder> {
+                new UnitEffectBuilder { effectType = instant, configuration = new AmountOverTimeUnitEffectConfiguration { amount = 25 } },
+                new UnitEffectBuilder { effectType = overTime, configuration = new AmountOverTimeUnitEffectConfiguration { amount = 5, frequency = 1, ticks = 5 } } };
+            var uses = weapon.GetComponent<ConsumableComponent>();
+            uses.currentUses = uses.maxUses = 2;
+        }
         foreach (var weapon in All<SpawnWeapon>(entities.spawnWeapon))
             weapon.GetComponent<SpawnWeaponComponent>().archetype.gameObject.AddComponent<DamageComponent>();
 
@@ -109,8 +130,11 @@ public static class Program
             var camera = Root<PlayerHomeCamera>("Main Camera");
             camera.tag = "MainCamera";
             camera.gameObject.AddComponent<Camera>();
-            Link(camera, "movementComponent", camera.gameObject.AddComponent<MovementComponent>());
-            Canvas();
+            // The camera's idle spin around the ship.
+            var spin = camera.gameObject.AddComponent<MovementComponent>();
+            spin.angularVelocity = new Vector3(0, 5, 0);
+            Link(camera, "movementComponent", spin);
+            Link(Child<PlayerHomePanel>(Canvas(), "PlayerHomePanel"), "playerHomeCamera", camera);
         });
         Engine.AddScene(SceneLoader.SCENE_COMBAT_MISSION, "CombatMission", () =>
         {
@@ -146,7 +170,7 @@ public static class Program
         switch (words[0])
         {
             case "click":
-                var button = Find<Button>(words[1]);
+                var button = words.Length > 2 ? FindAll<Button>(words[1]).ElementAt(int.Parse(words[2]) - 1) : Find<Button>(words[1]);
                 if (!button.interactable) throw new InvalidOperationException(words[1] + " is not interactable");
                 button.onClick.Invoke();
                 break;
@@ -198,6 +222,12 @@ public static class Program
         var text = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
         var music = GameInstance.Instance() ? GameInstance.Instance().GetMusicAudioSource() : null;
         if (music != null && music.isPlaying) text.Append("  music " + music.clip.name + (music.mute ? " (muted)" : "") + "\n");
+        var camera = Camera.main;
+        foreach (var unit in UnityEngine.Object.FindObjectsOfType<Archetype>().Where(a => a is Ship || a is Asteroid || a is LootDrop).Reverse())
+        {
+            var point = camera ? camera.ViewportToScreenPoint(camera.WorldToViewportPoint(unit.transform.position)) : Vector3.zero;
+            text.Append("  unit " + unit.name + " at " + point.x.ToString("0") + " " + point.y.ToString("0") + "\n");
+        }
         foreach (var root in Engine.LiveRootObjects())
             foreach (var holder in root.GetComponentsInChildren<MonoBehaviour>().Where(IsDialogOrPanel))
             {
@@ -206,8 +236,11 @@ public static class Program
                              .Where(c => c.GetComponentsInParent<MonoBehaviour>().First(IsDialogOrPanel) == holder))
                 {
                     if (part is Text label && label.text.Length > 0) text.Append("    " + label.name + ": " + label.text + "\n");
-                    else if (part is Button) text.Append("    (" + part.name + ")" + (part.GetComponent<Image>()?.sprite is Sprite sprite ? " " + sprite.name : "") + "\n");
+                    else if (part is Button shown) text.Append("    (" + part.name + ")" + (part.GetComponent<Image>()?.sprite is Sprite sprite ? " " + sprite.name : "")
+                                                               + (shown.interactable ? "" : " (not interactable)") + "\n");
                     else if (part is Slider slider) text.Append("    " + part.name + ": " + slider.value.ToString("0.00") + "\n");
+                    else if (part is Dropdown dropdown && dropdown.options.Count > 0)
+                        text.Append("    " + part.name + ": " + string.Join(" | ", dropdown.options.Select((o, i) => i == dropdown.value ? "[" + o.text + "]" : o.text)) + "\n");
                     else if (part is Toggle toggle) text.Append("    " + part.name + ": " + (toggle.isOn ? "on" : "off") + "\n");
                 }
             }
@@ -215,11 +248,13 @@ public static class Program
     }
 
     static bool IsDialogOrPanel(MonoBehaviour m) =>
-        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget;
+        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget;
 
     static T Find<T>(string name) where T : Component =>
-        Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).LastOrDefault(c => c.name == name)
-        ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);
+        FindAll<T>(name).LastOrDefault() ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);
+
+    static System.Collections.Generic.IEnumerable<T> FindAll<T>(string name) where T : Component =>
+        Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).Where(c => c.name == name);
 
     static T Root<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
 

@@ -1,4 +1,4 @@
-// Stand-in for GameSparks.Api.Requests: the four requests the game sends, answered by the in-memory GSStandInStore, each answer coming back on the next frame.
+// Stand-in for GameSparks.Api.Requests: the four requests the game sends, answered by GSStandInStore, each answer coming back on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +98,7 @@ namespace GameSparks.Api.Requests
                 displayName = displayName
             };
             GSStandInStore.players.Add(userName, player);
+            GSStandInStore.Save();
             GSStandInStore.authenticated = player;
             return new RegistrationResponse();
         }
@@ -151,6 +152,7 @@ namespace GameSparks.Api.Requests
             {
                 player.maxScore = score;
                 player.when = DateTime.UtcNow;
+                GSStandInStore.Save();
             }
             return new LogEventResponse();
         }

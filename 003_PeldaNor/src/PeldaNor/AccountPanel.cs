@@ -11,12 +11,14 @@ namespace PeldaNor
         [SerializeField]
         private Button registerButton;
         private UserLoginDialog instancedUserLoginDialog;
+        private UserRegistrationDialog instancedUserRegistrationDialog;
         /// <summary>
         /// The listener is added in Awake, before Start decides whether the dialog exists.
         /// </summary>
         private void Awake()
         {
             loginButton.onClick.AddListener(OnLoginButtonClicked);
+            registerButton.onClick.AddListener(OnRegisterButtonClicked);
         }
         private void Start()
         {
@@ -31,6 +33,9 @@ namespace PeldaNor
                 // transform values, so the dialog is not confined to the panel's layout.
                 instancedUserLoginDialog = Instantiate(Context.UiPrefabRepository.userLoginDialog, GetComponentInParent<Canvas>().transform, false);
                 instancedUserLoginDialog.gameObject.SetActive(false);
+                instancedUserRegistrationDialog = Instantiate(Context.UiPrefabRepository.userRegistrationDialog, GetComponentInParent<Canvas>().transform, false);
+                instancedUserRegistrationDialog.onRegisterSelected += OnRegisterSelected;
+                instancedUserRegistrationDialog.gameObject.SetActive(false);
             }
         }
         private void OnLoginButtonClicked()
@@ -41,6 +46,22 @@ namespace PeldaNor
             {
                 instancedUserLoginDialog.Show(null, null);
             }
+        }
+        private void OnRegisterButtonClicked()
+        {
+            if (instancedUserRegistrationDialog != null)
+            {
+                instancedUserRegistrationDialog.Show();
+            }
+        }
+        private void OnRegisterSelected(UserRegistrationDialog.InputData inputData)
+        {
+            Context.UserService.Register(inputData.username, inputData.password, inputData.alias, () =>
+            {
+                instancedUserRegistrationDialog.Hide();
+                loginButton.gameObject.SetActive(false);
+                registerButton.gameObject.SetActive(false);
+            });
         }
     }
 

@@ -8,7 +8,11 @@ namespace PeldaNor {
         public enum UnitType {
             Asteroid,
             Fighter,
-            Corvette
+            Corvette,
+            Cruiser,
+            Industrial,
+            Frigate,
+            Destroyer
         }
     }
 }

@@ -131,14 +131,19 @@ namespace UnityEngine
         // depth counts placeholder objects (to stop cycles between prefabs), nesting counts plain class values.
         static void FillFields(object o, GameObject owner, int depth, int nesting)
         {
+            string section = null;
+            Type declaring = null;
             foreach (var f in Fields(o.GetType()))
             {
+                // The inspector section a field is in: the last [Header] of its class up to it.
+                if (f.DeclaringType != declaring) (declaring, section) = (f.DeclaringType, null);
+                section = f.GetCustomAttribute<HeaderAttribute>()?.header ?? section;
                 if (f.DeclaringType.Assembly == StandIn || f.IsDefined(typeof(HideInInspector))) continue;
                 var ft = f.FieldType;
                 var v = f.GetValue(o);
                 if (typeof(Object).IsAssignableFrom(ft))
                 {
-                    if (!(v as Object)) f.SetValue(o, Placeholder(ft, f.Name, owner, depth));
+                    if (!(v as Object)) f.SetValue(o, Placeholder(ft, f.Name, owner, depth, section));
                 }
                 else if (ft.IsArray) { if (v == null) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0)); }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (v == null) f.SetValue(o, Activator.CreateInstance(ft)); }
@@ -151,20 +156,21 @@ namespace UnityEngine
         }
 
         // The stand-in's rule for a placeholder of a component: the engine's own controls, and a game's
-        // panel, bar or button (outside a prefab catalogue), are children alive with their owner; a
-        // GameObject or any other game class is a prefab, dormant until instantiated or activated.
-        static bool AliveChild(Type t, GameObject owner) =>
+        // panel, bar or button, or a part other than a dialog in its owner's "Component" section (outside a
+        // prefab catalogue), are children alive with their owner; a GameObject or any other game class is
+        // a prefab, dormant until instantiated or activated.
+        static bool AliveChild(Type t, GameObject owner, string section) =>
             t != typeof(GameObject) && (t.Assembly == StandIn
-                || (new[] { "Panel", "Bar", "Button" }.Any(t.Name.EndsWith)
+                || ((new[] { "Panel", "Bar", "Button" }.Any(t.Name.EndsWith) || section == "Component" && !t.Name.EndsWith("Dialog"))
                     && owner != null && !owner.components.Any(c => c.GetType().Name.EndsWith("Repository"))));
 
-        internal static Object Placeholder(Type t, string name, GameObject owner, int depth)
+        internal static Object Placeholder(Type t, string name, GameObject owner, int depth, string section = null)
         {
             if (depth >= MaxFillDepth || t.IsAbstract || t == typeof(Object) || t == typeof(Component)
                 || t == typeof(Behaviour) || t == typeof(MonoBehaviour)) return null;
             if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
-                var g = new GameObject(name, !AliveChild(t, owner), owner?.transform.GetType());
+                var g = new GameObject(name, !AliveChild(t, owner, section), owner?.transform.GetType());
                 if (owner != null) g.transform.SetParentRaw(owner.transform);
                 var result = t == typeof(GameObject) ? g : (Object)g.AddComponent(t);
                 foreach (var c in g.components.ToArray()) Fill(c, depth + 1);

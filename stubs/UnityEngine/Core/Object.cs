@@ -44,8 +44,9 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        // The newest object first, as Unity lists them; one destroyed this frame is still found.
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.AllGameObjects().Where(g => g.activeInHierarchy)
+            Engine.AllGameObjects().AsEnumerable().Reverse().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<T>().Concat(g is T t ? new[] { t } : new T[0]))
                 .Where(c => c).ToArray();
     }

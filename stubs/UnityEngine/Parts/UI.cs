@@ -104,7 +104,8 @@ namespace UnityEngine.UI
 
         public void AddOptions(List<OptionData> list) => options.AddRange(list);
         public void AddOptions(List<string> list) { foreach (var s in list) options.Add(new OptionData(s)); }
-        public void ClearOptions() { options.Clear(); selected = 0; }
+        // Keeps the value, as the Unity UI of the game's time does; the next set value is clamped to the new options.
+        public void ClearOptions() { options.Clear(); }
         // The caption shows options[value]; the stand-in draws no caption.
         public void RefreshShownValue() { }
     }
