@@ -173,6 +173,11 @@ namespace UnityEngine
 
         internal static void ScheduleDestroy(Object obj, float time) => destroys.Add((obj, time));
 
+        internal static bool Leaving(GameObject go) =>
+            destroys.Any(d => d.time <= Time.time && d.obj is GameObject doomed && Within(go.transform, doomed.transform));
+
+        static bool Within(Transform t, Transform root) => t != null && (t == root || Within(t.parent, root));
+
         internal static void DestroyNow(Object obj)
         {
             if (obj is GameObject go)

@@ -44,9 +44,9 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        // The newest object first, as Unity lists them; one destroyed this frame is still found.
+        // An object whose Destroy is due at the end of this frame is left out: the game looks for what stays.
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.AllGameObjects().AsEnumerable().Reverse().Where(g => g.activeInHierarchy)
+            Engine.AllGameObjects().Where(g => g.activeInHierarchy && !Engine.Leaving(g))
                 .SelectMany(g => g.components.OfType<T>().Concat(g is T t ? new[] { t } : new T[0]))
                 .Where(c => c).ToArray();
     }
