@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
 using PeldaNor;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is one static player loop, so the tests run one at a time.
@@ -49,6 +52,52 @@ namespace PeldaNor.Tests
             public System.Collections.Generic.List<ISystem> GetSystems() => new System.Collections.Generic.List<ISystem>(systems);
             public IGameModeConfiguration Configuration => null;
         }
+
+        /// <summary>The player's start: the host's scene table, the preload, GameInstance.</summary>
+        protected static void Boot()
+        {
+            // Context outlives a test; it is cleared so that only this start can fill it.
+            foreach (var field in typeof(Context).GetFields()) field.SetValue(null, null);
+            Program.SetUp();
+            Engine.Boot();
+        }
+
+        /// <summary>A restart of the player on the same save folder, up to the main menu.</summary>
+        protected static void StartPlayer()
+        {
+            Engine.Reset();
+            Engine.Quiet = true;
+            Boot();
+            Wait(1f);
+        }
+
+        /// <summary>Frames of the player, whose scene roots tick their own World.</summary>
+        protected static void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds; t += Step) Engine.Frame(Step);
+        }
+
+        protected static T Find<T>(string name) where T : Component =>
+            Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).Last(c => c.name == name);
+
+        protected static Button[] Buttons(string name) =>
+            Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<Button>()).Where(c => c.name == name).ToArray();
+
+        /// <summary>A player's press: nothing happens on a button that is not interactable.</summary>
+        protected static void Press(Button button)
+        {
+            button.OnPointerClick(null);
+            Engine.Frame(Step);
+        }
+
+        protected static void Click(string name) => Press(Find<Button>(name));
+
+        protected static string Scene() => SceneManager.GetActiveScene().name;
+
+        protected static string Notification() =>
+            UnityEngine.Object.FindObjectsOfType<TextNotificationWidget>().LastOrDefault()?.GetComponentInChildren<Text>().text;
+
+        protected static bool Saved(string file) => File.Exists(Path.Combine(Application.persistentDataPath, file));
 
         protected static void Run(float seconds)
         {

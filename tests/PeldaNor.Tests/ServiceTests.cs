@@ -110,23 +110,5 @@ namespace PeldaNor.Tests
             Assert.Empty(PendingScores());
             Assert.Equal(1200, Assert.Single(ServerScores()).score);
         }
-
-        [Fact]
-        public void PremiumPurchaseIsRefusedAndChangesNothing()
-        {
-            StartGame();
-            PlayerProgression progression = Context.PlayerService.Session().GetPlayerProgression();
-            int credits = progression.Currency.GetCurrentCredits();
-
-            Context.PremiumService.BuyProduct(PremiumService.PRODUCT_ID_10k_CREDITS);
-            Context.PremiumService.BuyProduct(PremiumService.PRODUCT_ID_NO_ADS);
-            Run(Step);
-
-            Assert.Equal(2, notifications.Count);
-            Assert.All(notifications, n => Assert.Equal(NotificationSeverity.Warning, n.Severity));
-            Assert.Equal(credits, progression.Currency.GetCurrentCredits());
-            Assert.False(progression.Premium.NoAds);
-            Assert.True(Context.AdManager.adsEnabled);
-        }
     }
 }

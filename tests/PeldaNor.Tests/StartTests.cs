@@ -16,44 +16,6 @@ namespace PeldaNor.Tests
     /// </summary>
     public class StartTests : GameTest
     {
-        private static void Boot()
-        {
-            // Context outlives a test; it is cleared so that only this start can fill it.
-            foreach (var field in typeof(Context).GetFields()) field.SetValue(null, null);
-            Program.SetUp();
-            Engine.Boot();
-        }
-
-        /// <summary>A restart of the player on the same save folder, up to the main menu.</summary>
-        private static void StartPlayer()
-        {
-            Engine.Reset();
-            Engine.Quiet = true;
-            Boot();
-            Wait(1f);
-        }
-
-        private static void Wait(float seconds)
-        {
-            for (float t = 0; t < seconds; t += Step) Engine.Frame(Step);
-        }
-
-        private static T Find<T>(string name) where T : Component =>
-            Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).Last(c => c.name == name);
-
-        private static void Click(string name)
-        {
-            Find<Button>(name).onClick.Invoke();
-            Engine.Frame(Step);
-        }
-
-        private static string Scene() => SceneManager.GetActiveScene().name;
-
-        private static string Notification() =>
-            Object.FindObjectOfType<TextNotificationWidget>()?.GetComponentInChildren<Text>().text;
-
-        private static bool Saved(string file) => File.Exists(Path.Combine(Application.persistentDataPath, file));
-
         [Fact]
         public void ThePreloadShowsItsProgressAndReachesTheMainMenuWithEveryContextFieldAndItsMusic()
         {
