@@ -43,43 +43,67 @@ public static class Program
         Animator.ClipEvents["SlideIn"] = new[] { "SlideInStarted", "SlideInFinished" };
         Animator.ClipEvents["SlideOut"] = new[] { "SlideInFinished", "SlideInStarted" };
 
-        // The prefabs' data that the game reads: each ship's hardpoints (at the ship's centre; its thrusters
-        // stay none), health and energy; the guns' damage, cost, pace and range; the turrets' turning and
-        // guns; a turret on each ship and a gun on each fighter; the asteroid catalogue; and the damage of
-        // the barriers that spawn weapons raise.
+        // The prefabs' data that the game reads and blank placeholders lack.
         var entities = (EntityPrefabRepository)Field(Resources.Load<GameInstance>("GameInstance"), "entityPrefabRepository");
-        foreach (var ship in All<Ship>(entities.ship))
-        {
-            ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
-                Enumerable.Repeat(ship.transform, 4).ToArray();
-            var health = ship.GetComponent<HealthComponent>();
-            health.currentHealth = health.maxHealth = 100;
-            var energy = ship.GetComponent<EnergyComponent>();
-            (energy.currentEnergy, energy.maxEnergy, energy.rechargeAmount, energy.rechargeFrequency) = (100, 100, 5, 1);
-            ship.GetComponent<RechargeOverTimeComponent>().configuration = new AmountOverTimeUnitEffectConfiguration { amount = 5, frequency = 1, permanent = true };
-            ship.loadout.turrets = new[] { entities.turret.pirate.singlePulseLaser };
-        }
+        // Ships, by class: hardpoints at the ship's centre (its thrusters stay none), hull (the later ships
+        // of a group stronger), energy and its recharge, a jump drive, and a turret on each but the fighters,
+        // which fly with a gun.
+        foreach (var (group, unitType, hull) in new (object, UnitComponent.UnitType, int)[] {
+                     (entities.ship.pirate.fighter, UnitComponent.UnitType.Fighter, 40), (entities.ship.pirate.corvette, UnitComponent.UnitType.Corvette, 150),
+                     (entities.ship.pirate.cruiser, UnitComponent.UnitType.Cruiser, 400), (entities.ship.pirate.industrial, UnitComponent.UnitType.Industrial, 250),
+                     (entities.ship.sciFi.frigate, UnitComponent.UnitType.Frigate, 300), (entities.ship.sciFi.destroyer, UnitComponent.UnitType.Destroyer, 600) })
+            foreach (var (ship, i) in All<Ship>(group).Select((ship, i) => (ship, i)))
+            {
+                ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
+                    Enumerable.Repeat(ship.transform, 4).ToArray();
+                ship.GetComponent<UnitComponent>().unitType = unitType;
+                var health = ship.GetComponent<HealthComponent>();
+                health.currentHealth = health.maxHealth = hull + hull * i / 2;
+                var energy = ship.GetComponent<EnergyComponent>();
+                (energy.currentEnergy, energy.maxEnergy, energy.rechargeAmount, energy.rechargeFrequency) = (100, 100, 5, 1);
+                ship.GetComponent<RechargeOverTimeComponent>().configuration = new AmountOverTimeUnitEffectConfiguration { amount = 5, frequency = 1, permanent = true };
+                ship.GetComponent<JumpDriveComponent>().activationDuration = 1;
+                bool fighter = unitType == UnitComponent.UnitType.Fighter;
+                ship.loadout.turrets = fighter ? new Turret[0] : new[] { entities.turret.pirate.singlePulseLaser };
+                ship.loadout.rangedWeapons = fighter ? new[] { entities.rangedWeapon.pirate.pulseLaser } : new RangedWeapon[0];
+            }
+        // Guns: damage, cost, pace and range; their shots end where they hit.
         foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
         {
             var gun = weapon.GetComponent<RangedWeaponComponent>();
-            (gun.damage, gun.energyCost, gun.cooldown, gun.speed, gun.lifespan) = (10, 5, 0.5f, 20, 2);
+            (gun.damage, gun.energyCost, gun.cooldown, gun.speed, gun.lifespan) = (weapon == entities.rangedWeapon.pirate.pulseLaser ? 5 : 10, 5, 0.5f, 20, 2);
+            gun.projectile.GetComponent<DamageComponent>().destroySelf = true;
         }
-        foreach (var turret in All<Turret>(entities.turret))
+        // Asteroids: hull, the damage of their impact, and a life long enough to cross the field.
+        foreach (var (name, hull) in new[] { ("Small", 20), ("Medium", 40), ("Large", 80) })
         {
-            turret.rangedWeapons = new[] { UnityEngine.Object.Instantiate(entities.rangedWeapon.pirate.pulseLaser, turret.transform) };
-            turret.GetComponent<TurretComponent>().rotationSpeed = 180;
+            var asteroid = Resources.Load<Asteroid>("Asteroids/" + name);
+            var health = asteroid.GetComponent<HealthComponent>();
+            health.currentHealth = health.maxHealth = hull;
+            asteroid.GetComponent<DamageComponent>().damage = hull / 2;
+            asteroid.GetComponent<LifespanComponent>().lifespan = 30;
         }
-        // Each ship's class, from its catalogue group.
-        foreach (var (group, unitType) in new (object, UnitComponent.UnitType)[] {
-                     (entities.ship.pirate.fighter, UnitComponent.UnitType.Fighter), (entities.ship.pirate.corvette, UnitComponent.UnitType.Corvette),
-                     (entities.ship.pirate.cruiser, UnitComponent.UnitType.Cruiser), (entities.ship.pirate.industrial, UnitComponent.UnitType.Industrial),
-                     (entities.ship.sciFi.frigate, UnitComponent.UnitType.Frigate), (entities.ship.sciFi.destroyer, UnitComponent.UnitType.Destroyer) })
-            foreach (var ship in All<Ship>(group))
-                ship.GetComponent<UnitComponent>().unitType = unitType;
-        foreach (var fighter in All<Ship>(entities.ship.pirate.fighter))
-            fighter.loadout.rangedWeapons = new[] { entities.rangedWeapon.pirate.pulseLaser };
         entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
         entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
+        // Loot: picked up by a tap on it, grown to full size when dropped, gone after a while; its credits,
+        // the cubes' effects, and the resource that GatherResource counts.
+        var loot = entities.lootDrop;
+        foreach (var (drop, credits) in new[] { (loot.energyCube, 10), (loot.healthEnergyCube, 10), (loot.smallMineral, 25), (loot.mediumMineral, 50),
+                     (loot.largeMineral, 100), (loot.purpleResource, 0) })
+        {
+            var box = drop.gameObject.AddComponent<BoxCollider>();
+            box.size = new Vector3(1.5f, 1.5f, 1.5f);
+            drop.gameObject.AddComponent<ClickableComponent>().clickableCollider = box;
+            var grow = drop.gameObject.AddComponent<ScaleOverTimeComponent>();
+            (grow.targetScale, grow.scaleDuration) = (Vector3.one, 0.5f);
+            drop.gameObject.AddComponent<LifespanComponent>().lifespan = 15;
+            drop.GetComponent<RewardComponent>().credits = credits;
+        }
+        (loot.energyCube.GetComponent<RewardComponent>().hasEffect, loot.healthEnergyCube.GetComponent<RewardComponent>().hasEffect) = (true, true);
+        loot.energyCube.GetComponent<RewardComponent>().effects.Add(Effect(UnitEffectBuilder.EffectType.Recharge, 20));
+        loot.healthEnergyCube.GetComponent<RewardComponent>().effects.AddRange(new[] {
+            Effect(UnitEffectBuilder.EffectType.Repair, 20), Effect(UnitEffectBuilder.EffectType.Recharge, 20) });
+        loot.purpleResource.gameObject.AddComponent<GatherResourceGoalComponent>();
         // The support weapons: uses, pace, cost, and their effects (an instant amount, then the same kind over five seconds).
         foreach (var (weapon, instant, overTime) in new[] {
                      (entities.skillWeapon.sciFi.emergencyRepair, UnitEffectBuilder.EffectType.Repair, UnitEffectBuilder.EffectType.RepairOverTime),
@@ -87,14 +111,24 @@ public static class Program
         {
             var skill = weapon.GetComponent<SkillWeaponComponent>();
             (skill.cooldown, skill.energyCost) = (5, 10);
-            skill.effects = new System.Collections.Generic.List<UnitEffectBuilder> {
-                new UnitEffectBuilder { effectType = instant, configuration = new AmountOverTimeUnitEffectConfiguration { amount = 25 } },
-                new UnitEffectBuilder { effectType = overTime, configuration = new AmountOverTimeUnitEffectConfiguration { amount = 5, frequency = 1, ticks = 5 } } };
+            skill.effects = new System.Collections.Generic.List<UnitEffectBuilder> { Effect(instant, 25), Effect(overTime, 5) };
+            skill.effects[1].configuration.frequency = 1;
+            skill.effects[1].configuration.ticks = 5;
             var uses = weapon.GetComponent<ConsumableComponent>();
             uses.currentUses = uses.maxUses = 2;
         }
+        // The barrier that the spawn weapons raise: the hull that stops the shots, its damage to what rams it;
+        // and the weapons' pace, the barrier's life and its cost.
+        var barrier = Resources.Load<Barrier>("Barrier");
+        var shield = barrier.gameObject.AddComponent<BoxCollider>();
+        shield.size = new Vector3(3, 1, 3);
+        barrier.GetComponent<CollisionComponent>().collisionColliders = new Collider[] { shield };
+        barrier.GetComponent<DamageComponent>().damage = 10;
         foreach (var weapon in All<SpawnWeapon>(entities.spawnWeapon))
-            weapon.GetComponent<SpawnWeaponComponent>().archetype.gameObject.AddComponent<DamageComponent>();
+        {
+            var spawner = weapon.GetComponent<SpawnWeaponComponent>();
+            (spawner.archetype, spawner.cooldown, spawner.lifespan, spawner.energyCost) = (barrier, 15, 5, 20);
+        }
 
         // Each unit's hull collider, and the factions' physics layers: a faction's own objects, and the
         // asteroids among themselves, do not meet.
@@ -102,6 +136,13 @@ public static class Program
                      .Concat(All<RangedWeapon>(entities.rangedWeapon).Select(gun => gun.GetComponent<RangedWeaponComponent>().projectile)))
             if (unit.GetComponent<CollisionComponent>() is CollisionComponent collision)
                 collision.collisionColliders = new Collider[] { unit.gameObject.AddComponent<BoxCollider>() };
+        // The turrets' turning and guns (the player's turrets fire plasma), made after the guns' shots have their colliders.
+        foreach (var turret in All<Turret>(entities.turret))
+        {
+            var gun = All<Turret>(entities.turret.sciFi).Contains(turret) ? entities.rangedWeapon.pirate.plasmaBolt : entities.rangedWeapon.pirate.pulseLaser;
+            turret.rangedWeapons = new[] { UnityEngine.Object.Instantiate(gun, turret.transform) };
+            turret.GetComponent<TurretComponent>().rotationSpeed = 180;
+        }
         var layer = 8;
         foreach (var faction in new[] { entities.faction.player, entities.faction.enemy, entities.faction.environment })
         {
@@ -159,8 +200,16 @@ public static class Program
             Root<MissionLoader>("MissionLoader");
             Link(Root<CombatMission>("CombatMission"), "canvas", canvas.GetComponent<Canvas>());
             Child<ShipStatePanel>(canvas, "ShipStatePanel");
-            Child<ShipActionPanel>(canvas, "ShipActionPanel");
+            // The two skill buttons, for the ship's first and second support weapon.
+            var actions = Child<ShipActionPanel>(canvas, "ShipActionPanel");
+            foreach (var (field, index) in new[] { ("consumableButtonOne", 0), ("consumableButtonTwo", 1) })
+            {
+                var button = Child<ConsumableButton>(actions.gameObject, field);
+                Link(button, "weaponIndex", index);
+                Link(actions, field, button);
+            }
             Child<PlayerGoalPanel>(canvas, "PlayerGoalPanel");
+            Child<BarrierTimerBar>(canvas, "BarrierTimerBar");
             Child<OptionsButton>(canvas, "OptionsButton");
         });
     }
@@ -248,7 +297,7 @@ public static class Program
     }
 
     static bool IsDialogOrPanel(MonoBehaviour m) =>
-        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget;
+        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget || m is BarrierTimerBar;
 
     static T Find<T>(string name) where T : Component =>
         FindAll<T>(name).LastOrDefault() ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);
@@ -286,6 +335,9 @@ public static class Program
             .SelectMany(value => value is T item ? new[] { item }
                 : value != null && value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().IsClass ? All<T>(value)
                 : Enumerable.Empty<T>());
+
+    static UnitEffectBuilder Effect(UnitEffectBuilder.EffectType type, int amount) =>
+        new UnitEffectBuilder { effectType = type, configuration = new AmountOverTimeUnitEffectConfiguration { amount = amount } };
 
     static object Field(object owner, string field) =>
         owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
