@@ -49,9 +49,9 @@ public static class Program
         // of a group stronger), energy and its recharge, a jump drive, and a turret on each but the fighters,
         // which fly with a gun.
         foreach (var (group, unitType, hull) in new (object, UnitComponent.UnitType, int)[] {
-                     (entities.ship.pirate.fighter, UnitComponent.UnitType.Fighter, 40), (entities.ship.pirate.corvette, UnitComponent.UnitType.Corvette, 150),
-                     (entities.ship.pirate.cruiser, UnitComponent.UnitType.Cruiser, 400), (entities.ship.pirate.industrial, UnitComponent.UnitType.Industrial, 250),
-                     (entities.ship.sciFi.frigate, UnitComponent.UnitType.Frigate, 300), (entities.ship.sciFi.destroyer, UnitComponent.UnitType.Destroyer, 600) })
+                     (entities.ship.pirate.fighter, UnitComponent.UnitType.Fighter, 40), (entities.ship.pirate.corvette, UnitComponent.UnitType.Corvette, 80),
+                     (entities.ship.pirate.cruiser, UnitComponent.UnitType.Cruiser, 200), (entities.ship.pirate.industrial, UnitComponent.UnitType.Industrial, 120),
+                     (entities.ship.sciFi.frigate, UnitComponent.UnitType.Frigate, 500), (entities.ship.sciFi.destroyer, UnitComponent.UnitType.Destroyer, 800) })
             foreach (var (ship, i) in All<Ship>(group).Select((ship, i) => (ship, i)))
             {
                 ship.hardpoints.turrets = ship.hardpoints.rangedWeapons = ship.hardpoints.spawnWeapons = ship.hardpoints.skillWeapons =
@@ -67,21 +67,25 @@ public static class Program
                 ship.loadout.turrets = fighter ? new Turret[0] : new[] { entities.turret.pirate.singlePulseLaser };
                 ship.loadout.rangedWeapons = fighter ? new[] { entities.rangedWeapon.pirate.pulseLaser } : new RangedWeapon[0];
             }
-        // Guns: damage, cost, pace and range; their shots end where they hit.
+        // Guns (the pirates' laser weaker and dearer than the plasma): damage, cost, pace and range; their
+        // shots end where they hit.
         foreach (var weapon in All<RangedWeapon>(entities.rangedWeapon))
         {
             var gun = weapon.GetComponent<RangedWeaponComponent>();
-            (gun.damage, gun.energyCost, gun.cooldown, gun.speed, gun.lifespan) = (weapon == entities.rangedWeapon.pirate.pulseLaser ? 5 : 10, 5, 0.5f, 20, 2);
+            bool laser = weapon == entities.rangedWeapon.pirate.pulseLaser;
+            (gun.damage, gun.energyCost, gun.cooldown, gun.speed, gun.lifespan) = (laser ? 3 : 10, laser ? 5 : 2, 0.5f, 15, 1);
             gun.projectile.GetComponent<DamageComponent>().destroySelf = true;
         }
-        // Asteroids: hull, the damage of their impact, and a life long enough to cross the field.
-        foreach (var (name, hull) in new[] { ("Small", 20), ("Medium", 40), ("Large", 80) })
+        // Asteroids: hull, the damage of their impact, a life long enough to cross the field, and a flight
+        // along the world's axes while they spin.
+        foreach (var (name, hull) in new[] { ("Small", 10), ("Medium", 20), ("Large", 40) })
         {
             var asteroid = Resources.Load<Asteroid>("Asteroids/" + name);
             var health = asteroid.GetComponent<HealthComponent>();
             health.currentHealth = health.maxHealth = hull;
             asteroid.GetComponent<DamageComponent>().damage = hull / 2;
-            asteroid.GetComponent<LifespanComponent>().lifespan = 30;
+            asteroid.GetComponent<LifespanComponent>().lifespan = 60;
+            asteroid.GetComponent<MovementComponent>().ignoreForwardVector = true;
         }
         entities.asteroid.easy = new[] { Resources.Load<Asteroid>("Asteroids/Small"), Resources.Load<Asteroid>("Asteroids/Medium") };
         entities.asteroid.hard = new[] { Resources.Load<Asteroid>("Asteroids/Large") };
@@ -92,7 +96,7 @@ public static class Program
                      (loot.largeMineral, 100), (loot.purpleResource, 0) })
         {
             var box = drop.gameObject.AddComponent<BoxCollider>();
-            box.size = new Vector3(1.5f, 1.5f, 1.5f);
+            box.size = new Vector3(0.8f, 0.8f, 0.8f);
             drop.gameObject.AddComponent<ClickableComponent>().clickableCollider = box;
             var grow = drop.gameObject.AddComponent<ScaleOverTimeComponent>();
             (grow.targetScale, grow.scaleDuration) = (Vector3.one, 0.5f);
@@ -121,7 +125,7 @@ public static class Program
         // and the weapons' pace, the barrier's life and its cost.
         var barrier = Resources.Load<Barrier>("Barrier");
         var shield = barrier.gameObject.AddComponent<BoxCollider>();
-        shield.size = new Vector3(3, 1, 3);
+        shield.size = new Vector3(2, 1, 2);
         barrier.GetComponent<CollisionComponent>().collisionColliders = new Collider[] { shield };
         barrier.GetComponent<DamageComponent>().damage = 10;
         foreach (var weapon in All<SpawnWeapon>(entities.spawnWeapon))
@@ -130,18 +134,22 @@ public static class Program
             (spawner.archetype, spawner.cooldown, spawner.lifespan, spawner.energyCost) = (barrier, 15, 5, 20);
         }
 
-        // Each unit's hull collider, and the factions' physics layers: a faction's own objects, and the
+        // Each unit's hull collider (a shot's small), and the factions' physics layers: a faction's own objects, and the
         // asteroids among themselves, do not meet.
         foreach (var unit in All<Archetype>(entities).Concat(entities.asteroid.easy).Concat(entities.asteroid.hard)
                      .Concat(All<RangedWeapon>(entities.rangedWeapon).Select(gun => gun.GetComponent<RangedWeaponComponent>().projectile)))
             if (unit.GetComponent<CollisionComponent>() is CollisionComponent collision)
-                collision.collisionColliders = new Collider[] { unit.gameObject.AddComponent<BoxCollider>() };
+            {
+                var hull = unit.gameObject.AddComponent<BoxCollider>();
+                hull.size = Vector3.one * (unit is Projectile ? 0.3f : 1);
+                collision.collisionColliders = new Collider[] { hull };
+            }
         // The turrets' turning and guns (the player's turrets fire plasma), made after the guns' shots have their colliders.
         foreach (var turret in All<Turret>(entities.turret))
         {
             var gun = All<Turret>(entities.turret.sciFi).Contains(turret) ? entities.rangedWeapon.pirate.plasmaBolt : entities.rangedWeapon.pirate.pulseLaser;
             turret.rangedWeapons = new[] { UnityEngine.Object.Instantiate(gun, turret.transform) };
-            turret.GetComponent<TurretComponent>().rotationSpeed = 180;
+            turret.GetComponent<TurretComponent>().rotationSpeed = 720;
         }
         var layer = 8;
         foreach (var faction in new[] { entities.faction.player, entities.faction.enemy, entities.faction.environment })
@@ -179,23 +187,23 @@ public static class Program
         });
         Engine.AddScene(SceneLoader.SCENE_COMBAT_MISSION, "CombatMission", () =>
         {
-            // A camera above the play plane looking down; the player in the middle, the others come from
-            // the sides out of sight.
+            // A camera above the play plane looking down; the player in the middle, the others come out of
+            // sight: fighters from above, capital ships from above and below, asteroids from the sides.
             var camera = Root<GamePlayCamera>("Main Camera");
             camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0, 10, 0);
+            camera.transform.position = new Vector3(0, 5, 0);
             camera.transform.rotation = Quaternion.Euler(90, 0, 0);
             Root<PlayerSpawnArea>("PlayerSpawnArea");
             // The plane that catches the taps aimed at open space.
             var plane = Root<TargetPlane>("TargetPlane");
             var planeCollider = plane.gameObject.AddComponent<BoxCollider>();
-            planeCollider.size = new Vector3(40, 0, 30);
+            planeCollider.size = new Vector3(20, 0, 15);
             plane.GetComponent<ClickableComponent>().clickableCollider = planeCollider;
-            Area<AsteroidSpawnArea>(new Vector3(-13, 0, 0), new Vector3(2, 0, 10));
-            Area<AsteroidSpawnArea>(new Vector3(13, 0, 0), new Vector3(2, 0, 10));
-            Area<FighterEnemySpawnArea>(new Vector3(0, 0, 8), new Vector3(16, 0, 2));
-            Area<CapitalEnemySpawnArea>(new Vector3(-15, 0, 4), new Vector3(2, 0, 4));
-            Area<CapitalEnemySpawnArea>(new Vector3(15, 0, 4), new Vector3(2, 0, 4));
+            Area<AsteroidSpawnArea>(new Vector3(-5.8f, 0, 0), new Vector3(1, 0, 4));
+            Area<AsteroidSpawnArea>(new Vector3(5.8f, 0, 0), new Vector3(1, 0, 4));
+            Area<FighterEnemySpawnArea>(new Vector3(0, 0, 4), new Vector3(8, 0, 1));
+            Area<CapitalEnemySpawnArea>(new Vector3(-3, 0, 4), new Vector3(2, 0, 1));
+            Area<CapitalEnemySpawnArea>(new Vector3(3, 0, -4), new Vector3(2, 0, 1));
             var canvas = Canvas();
             Root<MissionLoader>("MissionLoader");
             Link(Root<CombatMission>("CombatMission"), "canvas", canvas.GetComponent<Canvas>());
