@@ -305,7 +305,7 @@ public static class Program
     }
 
     static bool IsDialogOrPanel(MonoBehaviour m) =>
-        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget || m is BarrierTimerBar;
+        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget || m is BarrierTimerBar || m is OptionsButton;
 
     static T Find<T>(string name) where T : Component =>
         FindAll<T>(name).LastOrDefault() ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PeldaNor;
 using UnityEngine;
 using Xunit;
@@ -94,6 +95,90 @@ namespace PeldaNor.Tests
         }
 
         [Fact]
+        public void PickedUpResourcesOfDestroyedAsteroidsAchieveTheGatherResourceGoalAndTheShipJumps()
+        {
+            StartGame();
+            // Difficulty 1: four resources, dropped by asteroids spawned after 5 s, at most one every 3.5 s.
+            Mission mission = Context.MissionService.Generator().GenerateGatherResourceMission(1, Location);
+            var counts = new List<int>();
+            int achieved = 0, jumps = 0;
+            Context.SystemEventBus.GoalResourceGatheredEvent.Subscribe(e => counts.Add(e.currentResourcesGathered));
+            Context.SystemEventBus.GoalAchievedEvent.Subscribe(e => achieved++);
+            Context.SystemEventBus.JumpDriveFiredEvent.Subscribe(e => jumps++);
+            StartMission(mission);
+            Run(1f);
+            var player = Object.FindObjectOfType<PlayerComponent>();
+
+            for (float t = 0; t < 120 && counts.Count < 5; t += 0.5f)
+            {
+                Run(0.5f);
+                foreach (var asteroid in Object.FindObjectsOfType<LootDropComponent>()
+                             .Where(drop => drop.lootDrop == Context.EntityPrefabRepository.lootDrop.purpleResource))
+                    Shoot(asteroid.gameObject);
+                Run(Step);
+                foreach (var resource in Object.FindObjectsOfType<GatherResourceGoalComponent>())
+                    Context.SystemEventBus.LootDropPickUpTriggeredEvent.Invoke(new LootDropPickUpTriggeredEventData
+                        { rewardComponent = resource.GetComponent<RewardComponent>(), looter = player });
+            }
+            Run(1.5f);
+
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, counts);
+            Assert.Equal(1, achieved);
+            Assert.Equal(1, jumps);
+            Assert.True(player == null);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void DestroyingTheBossAchievesTheFightBossGoal()
+        {
+            StartGame();
+            // Difficulty 4, the first boss of the mission list: it comes once, after 25 s.
+            Mission mission = Context.MissionService.Generator().GenerateFightBossMission(4, Location);
+            var health = new List<int>();
+            int achieved = 0;
+            Context.SystemEventBus.GoalTargetHealthUpdatedEvent.Subscribe(e => health.Add(e.currentHealth));
+            Context.SystemEventBus.GoalAchievedEvent.Subscribe(e => achieved++);
+            StartMission(mission);
+
+            Run(26f);
+            var boss = Object.FindObjectOfType<DestroyTargetGoalComponent>();
+            Assert.Equal(0, achieved);
+            Shoot(boss.gameObject);
+            Run(0.5f);
+
+            Assert.True(boss == null);
+            Assert.Equal(1, achieved);
+            Assert.True(health.Last() <= 0);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void APlayerKilledBeforeTheSurvivalTimeLosesTheMissionWithARewardForTheTimeSurvived()
+        {
+            StartGame();
+            Mission mission = Context.MissionService.Generator().GenerateSurviveTimeMission(1, Location);
+            int achieved = 0, dead = 0;
+            PlayerStatisticsUpdatedEventData statistics = null;
+            Context.SystemEventBus.GoalAchievedEvent.Subscribe(e => achieved++);
+            Context.SystemEventBus.PlayerDeadEvent.Subscribe(e => dead++);
+            Context.SystemEventBus.PlayerStatisticsUpdatedEvent.Subscribe(e => statistics = e);
+            StartMission(mission);
+
+            Run(15f);
+            Shoot(Object.FindObjectOfType<PlayerComponent>().gameObject, Context.EntityPrefabRepository.faction.enemy);
+            Run(20f);
+
+            Assert.Equal(1, dead);
+            Assert.Equal(0, achieved);
+            Assert.InRange(statistics.timePlayed, 14.5f, 15.5f);
+            // Half of the 30 seconds survived: half of the mission's credits, doubled by the daily booster.
+            int credits = mission.GetReward().GetCredits();
+            Assert.InRange(Context.PlayerService.CalculateFailedMissionReward(mission, statistics, null, null, null).GetCredits(), credits * 0.95, credits * 1.05);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void SceneModePlaysItsMusicAndMovesItsObjects()
         {
             StartGame();
@@ -141,15 +226,15 @@ namespace PeldaNor.Tests
             area.AddComponent<T>();
         }
 
-        /// <summary>A player's shot that destroys what it hits, fired onto the target.</summary>
-        private static void Shoot(GameObject target)
+        /// <summary>A shot that destroys what it hits, fired onto the target (by the player, or by the faction given).</summary>
+        private static void Shoot(GameObject target, Faction shooter = null)
         {
             var shot = new GameObject("Shot");
             shot.transform.position = target.transform.position;
             var damage = shot.AddComponent<DamageComponent>();
             damage.destroyOther = true;
             damage.destroySelf = true;
-            Collidable(shot, Context.EntityPrefabRepository.faction.player);
+            Collidable(shot, shooter ?? Context.EntityPrefabRepository.faction.player);
         }
 
         private static void Collidable(GameObject unit, Faction faction)

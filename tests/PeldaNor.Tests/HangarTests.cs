@@ -55,6 +55,37 @@ namespace PeldaNor.Tests
         }
 
         [Fact]
+        public void AWonMissionPaysItsRewardUnlocksTheNextMissionAndIsSaved()
+        {
+            PlayerProgression progression = StartHangar(0);
+            Click("selectMissionButton");
+            Assert.False(Buttons("button")[1].interactable);
+            Press(Buttons("button")[0]);
+            Click("startButton");
+            Mission mission = Context.PlayerService.Session().GetCurrentMission();
+
+            // Thirty seconds to survive; the dialog comes 2.5 s after the goal.
+            Wait(33f);
+            Assert.NotNull(Object.FindObjectOfType<MissionCompletedDialog>());
+            int reward = mission.GetReward().GetCredits();
+            Assert.Equal(2 * reward + "  (x2)", Find<Text>("creditsRewardValueLabel").text);
+            Assert.Equal(2 * reward, progression.Currency.GetCurrentCredits());
+            Assert.Equal(1, progression.Combat.LastMissionUnlocked);
+            Assert.Null(Context.PlayerService.Session().GetCurrentMission());
+
+            Click("continueButton");
+            Wait(0.5f);
+            Assert.Equal("PlayerHome", Scene());
+            StartPlayer();
+            Assert.Equal(2 * reward, Progression().Currency.GetCurrentCredits());
+            Click("startButton");
+            Wait(0.5f);
+            Click("selectMissionButton");
+            Assert.True(Buttons("button")[1].interactable);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AnUpgradeIsBoughtWithEnoughCreditsAndRefusedWithTooFew()
         {
             PlayerProgression progression = StartHangar(400);
