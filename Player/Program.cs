@@ -111,6 +111,10 @@ public static class Program
             Physics.IgnoreLayerCollision(layer + 1, layer + 1);
             layer += 2;
         }
+        // The player's ships carry the default loadout of a new player: the barrier and the two support weapons.
+        foreach (var ship in All<Ship>(entities.ship.sciFi))
+            (ship.loadout.spawnWeapons, ship.loadout.skillWeapons) = (new[] { entities.spawnWeapon.sciFi.barrier },
+                new[] { entities.skillWeapon.sciFi.emergencyRepair, entities.skillWeapon.sciFi.overloadReactor });
 
         Engine.AddScene(SceneLoader.SCENE_PRELOAD, "Preload", () =>
         {
@@ -199,14 +203,25 @@ public static class Program
                 return;
             case "scene":
                 var types = string.Join(" ", words.Skip(1)).Split(' ');
-                // One blank object a component, under the scene's canvas.
+                // One blank object a component (TYPE+TYPE: with more), or an instance of a catalogue prefab (a dotted path), under
+                // the scene's canvas (>TYPE: under the last object without >); FIELD=VALUE sets an inspector value of the object before.
                 Engine.AddScene(TestScene, "Test", () =>
                 {
                     var canvas = Canvas();
-                    foreach (var name in types)
-                        new GameObject(name).AddComponent(typeof(World).Assembly.GetType("PeldaNor." + name) ?? typeof(World).Assembly.GetType(name)
-                                                          ?? throw new ArgumentException("no component " + name))
-                            .transform.SetParent(canvas.transform, false);
+                    // A new scene's main camera, here above the play plane looking down, as in the combat scene.
+                    var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+                    (camera.transform.position, camera.transform.rotation) = (new Vector3(0, 10, 0), Quaternion.Euler(90, 0, 0));
+                    Component last = null, parent = null;
+                    foreach (var word in types)
+                    {
+                        var name = word.TrimStart('>');
+                        if (name.Contains('=')) { Set(last, name.Split('=')[0], name.Split('=')[1]); continue; }
+                        var parts = name.Split('+');
+                        last = name.Contains('.') ? UnityEngine.Object.Instantiate((Component)Prefab(name)) : new GameObject(parts[0]).AddComponent(ComponentType(parts[0]));
+                        foreach (var part in parts.Skip(1)) last.gameObject.AddComponent(ComponentType(part));
+                        if (word.StartsWith(">")) last.transform.SetParent(parent.transform, false);
+                        else (parent = last).transform.SetParent(canvas.transform, false);
+                    }
                 });
                 SceneManager.LoadScene(TestScene);
                 break;
@@ -223,17 +238,20 @@ public static class Program
         var music = GameInstance.Instance() ? GameInstance.Instance().GetMusicAudioSource() : null;
         if (music != null && music.isPlaying) text.Append("  music " + music.clip.name + (music.mute ? " (muted)" : "") + "\n");
         var camera = Camera.main;
-        foreach (var unit in UnityEngine.Object.FindObjectsOfType<Archetype>().Where(a => a is Ship || a is Asteroid || a is LootDrop).Reverse())
+        foreach (var unit in UnityEngine.Object.FindObjectsOfType<Archetype>().Where(a => a is Ship || a is Asteroid || a is LootDrop || a is Projectile || a is Barrier).Reverse())
         {
             var point = camera ? camera.ViewportToScreenPoint(camera.WorldToViewportPoint(unit.transform.position)) : Vector3.zero;
             text.Append("  unit " + unit.name + " at " + point.x.ToString("0") + " " + point.y.ToString("0") + "\n");
         }
+        foreach (var label in GUI.Labels) text.Append("  gui " + label + "\n");
+        foreach (var grid in UnityEngine.Object.FindObjectsOfType<AutoGridLayout>())
+            text.Append("  grid " + grid.name + ": " + grid.transform.childCount + " children, cell " + grid.cellSize.x.ToString("0.#") + " x " + grid.cellSize.y.ToString("0.#") + "\n");
         foreach (var root in Engine.LiveRootObjects())
-            foreach (var holder in root.GetComponentsInChildren<MonoBehaviour>().Where(IsDialogOrPanel))
+            foreach (var holder in root.GetComponentsInChildren<MonoBehaviour>().Where(IsHolder))
             {
                 text.Append("  [" + holder.GetType().Name + "] " + holder.name + "\n");
                 foreach (var part in holder.GetComponentsInChildren<Component>()
-                             .Where(c => c.GetComponentsInParent<MonoBehaviour>().First(IsDialogOrPanel) == holder))
+                             .Where(c => c.GetComponentsInParent<MonoBehaviour>().First(IsHolder) == holder))
                 {
                     if (part is Text label && label.text.Length > 0) text.Append("    " + label.name + ": " + label.text + "\n");
                     else if (part is Button shown) text.Append("    (" + part.name + ")" + (part.GetComponent<Image>()?.sprite is Sprite sprite ? " " + sprite.name : "")
@@ -289,6 +307,32 @@ public static class Program
 
     static object Field(object owner, string field) =>
         owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+
+    /// <summary>What show lists with its parts: a dialog or panel, or an entry or card of a test scene, that no dialog or panel holds.</summary>
+    static bool IsHolder(MonoBehaviour m) => IsDialogOrPanel(m)
+        || (m.GetType().Name.EndsWith("Entry") || m is ItemCard) && !m.GetComponentsInParent<MonoBehaviour>().Any(p => p != m && IsDialogOrPanel(p));
+
+    /// <summary>A component type of the game or of the engine, by its name.</summary>
+    static Type ComponentType(string name) => new[] { "PeldaNor.", "", "UnityEngine.", "UnityEngine.UI." }
+        .SelectMany(space => new[] { typeof(World).Assembly.GetType(space + name), typeof(Camera).Assembly.GetType(space + name) })
+        .FirstOrDefault(type => type != null && typeof(Component).IsAssignableFrom(type)) ?? throw new ArgumentException("no component " + name);
+
+    /// <summary>A prefab or group of the entity catalogue, by its path (ship.sciFi.frigate.wyrm).</summary>
+    static object Prefab(string path) => path.Split('.').Aggregate((object)Context.EntityPrefabRepository, Field);
+
+    /// <summary>An inspector value of a test scene's object: a number, word, enum name, or catalogue path (a group for an array).</summary>
+    static void Set(Component owner, string field, string text)
+    {
+        var type = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FieldType;
+        var value = type.IsEnum ? Enum.Parse(type, text)
+            : type.IsPrimitive || type == typeof(string) ? Convert.ChangeType(text, type, System.Globalization.CultureInfo.InvariantCulture) : Prefab(text);
+        if (type.IsArray)
+        {
+            var items = value.GetType().GetFields().Select(f => f.GetValue(value)).Where(type.GetElementType().IsInstanceOfType).ToArray();
+            Array.Copy(items, (Array)(value = Array.CreateInstance(type.GetElementType(), items.Length)), items.Length);
+        }
+        Link(owner, field, type == typeof(GameObject) ? ((Component)value).gameObject : value);
+    }
 
     /// <summary>A reference that the editor sets between two objects of a scene.</summary>
     static void Link(Component owner, string field, object value) =>

@@ -70,6 +70,8 @@ namespace UnityEngine
             RunCoroutines(false);
             Physics.SimulateTriggers();
             foreach (var c in snapshot) if (Running(c) && c.started) Call(c, "LateUpdate");
+            GUI.Labels.Clear();
+            foreach (var c in snapshot) if (Running(c) && c.started) Call(c, "OnGUI");
             RunCoroutines(true);
             for (int i = 0; i < 100; i++)
             {

@@ -94,7 +94,9 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        /// <summary>Stand-in: the labels drawn by the last frame's OnGUI calls, for the host.</summary>
+        public static readonly List<string> Labels = new List<string>();
+        public static void Label(Rect position, string text, GUIStyle style) => Labels.Add(text);
     }
 }
 
