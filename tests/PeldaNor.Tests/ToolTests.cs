@@ -1,4 +1,3 @@
-using System.Linq;
 using PeldaNor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,25 +11,6 @@ namespace PeldaNor.Tests
     /// </summary>
     public class ToolTests : GameTest
     {
-        private static void Wait(float seconds)
-        {
-            for (float t = 0; t < seconds; t += Step) Engine.Frame(Step);
-        }
-
-        /// <summary>The player up to the main menu, as a start on the test's save folder.</summary>
-        private static void StartPlayer()
-        {
-            Engine.Reset();
-            Engine.Quiet = true;
-            foreach (var field in typeof(Context).GetFields()) field.SetValue(null, null);
-            Program.SetUp();
-            Engine.Boot();
-            Wait(1f);
-        }
-
-        private static T Find<T>(string name) where T : Component =>
-            Engine.LiveRootObjects().SelectMany(g => g.GetComponentsInChildren<T>()).Last(c => c.name == name);
-
         [Fact]
         public void AutoGridLayoutSplitsItsRectangleIntoACellForEachChildByColumnsOrRows()
         {
@@ -65,10 +45,10 @@ namespace PeldaNor.Tests
             Find<InputField>("currentCreditsValue").text = "5000";
             Find<InputField>("currentShipValue").text = "2";
             Find<InputField>("lastMissionUnlockedValue").text = "3";
-            Find<Button>("updateButton").onClick.Invoke();
-            Find<Button>("playerHomeButton").onClick.Invoke();
+            Click("updateButton");
+            Click("playerHomeButton");
             Wait(1f);
-            Assert.Equal("PlayerHome", SceneManager.GetActiveScene().name);
+            Assert.Equal("PlayerHome", Scene());
             Assert.Contains(Object.FindObjectsOfType<Ship>(), ship => ship.name == "wyrm(Clone)");
 
             StartPlayer();
