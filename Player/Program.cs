@@ -66,6 +66,10 @@ public static class Program
                 bool fighter = unitType == UnitComponent.UnitType.Fighter;
                 ship.loadout.turrets = fighter ? new Turret[0] : new[] { entities.turret.pirate.singlePulseLaser };
                 ship.loadout.rangedWeapons = fighter ? new[] { entities.rangedWeapon.pirate.pulseLaser } : new RangedWeapon[0];
+                // The player's ships carry the default loadout of a new player: the barrier and the two support weapons.
+                if (group == entities.ship.sciFi.frigate || group == entities.ship.sciFi.destroyer)
+                    (ship.loadout.spawnWeapons, ship.loadout.skillWeapons) = (new[] { entities.spawnWeapon.sciFi.barrier },
+                        new[] { entities.skillWeapon.sciFi.emergencyRepair, entities.skillWeapon.sciFi.overloadReactor });
             }
         // Guns (the pirates' laser weaker and dearer than the plasma): damage, cost, pace and range; their
         // shots end where they hit.
@@ -160,10 +164,6 @@ public static class Program
             Physics.IgnoreLayerCollision(layer + 1, layer + 1);
             layer += 2;
         }
-        // The player's ships carry the default loadout of a new player: the barrier and the two support weapons.
-        foreach (var ship in All<Ship>(entities.ship.sciFi))
-            (ship.loadout.spawnWeapons, ship.loadout.skillWeapons) = (new[] { entities.spawnWeapon.sciFi.barrier },
-                new[] { entities.skillWeapon.sciFi.emergencyRepair, entities.skillWeapon.sciFi.overloadReactor });
 
         Engine.AddScene(SceneLoader.SCENE_PRELOAD, "Preload", () =>
         {

@@ -28,30 +28,40 @@ namespace GameSparks.Core
         /// <summary>The player that last signed in under the current data folder.</summary>
         internal static Player authenticated
         {
-            get { return players.Count > 0 ? session : null; }
+            get
+            {
+                Reload();
+                return session;
+            }
             set { session = value; }
         }
 
-        /// <summary>The players of the file under the current data folder, read again when that folder changes.</summary>
+        /// <summary>The players of the file under the current data folder.</summary>
         internal static Dictionary<string, Player> players
         {
             get
             {
-                string current = Path.Combine(Application.persistentDataPath ?? "", FILE);
-                if (current != path)
+                Reload();
+                return stored;
+            }
+        }
+
+        /// <summary>Reads the players again, and forgets the session, when the data folder changes.</summary>
+        private static void Reload()
+        {
+            string current = Path.Combine(Application.persistentDataPath ?? "", FILE);
+            if (current != path)
+            {
+                path = current;
+                stored.Clear();
+                session = null;
+                if (File.Exists(path))
                 {
-                    path = current;
-                    stored.Clear();
-                    session = null;
-                    if (File.Exists(path))
+                    foreach (var entry in JsonSerializer.Deserialize<Dictionary<string, Player>>(File.ReadAllText(path), options))
                     {
-                        foreach (var entry in JsonSerializer.Deserialize<Dictionary<string, Player>>(File.ReadAllText(path), options))
-                        {
-                            stored.Add(entry.Key, entry.Value);
-                        }
+                        stored.Add(entry.Key, entry.Value);
                     }
                 }
-                return stored;
             }
         }
 

@@ -4,7 +4,6 @@ using GameSparks.Core;
 using I2.Loc;
 using PeldaNor;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
