@@ -288,7 +288,7 @@ public static class Program
         Engine.Frame(FrameStep);
     }
 
-    /// <summary>The loaded scene, the music, each active dialog, panel or notification with the texts, buttons and toggles under it.</summary>
+    /// <summary>The loaded scene, the music, each active dialog, panel or notification with the texts, buttons, toggles and input fields under it.</summary>
     public static string Show()
     {
         var text = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
@@ -317,13 +317,14 @@ public static class Program
                     else if (part is Dropdown dropdown && dropdown.options.Count > 0)
                         text.Append("    " + part.name + ": " + string.Join(" | ", dropdown.options.Select((o, i) => i == dropdown.value ? "[" + o.text + "]" : o.text)) + "\n");
                     else if (part is Toggle toggle) text.Append("    " + part.name + ": " + (toggle.isOn ? "on" : "off") + "\n");
+                    else if (part is InputField field) text.Append("    " + part.name + ": " + field.text + "\n");
                 }
             }
         return text.ToString();
     }
 
     static bool IsDialogOrPanel(MonoBehaviour m) =>
-        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget || m is BarrierTimerBar || m is OptionsButton;
+        m.GetType().Name.EndsWith("Dialog") || m.GetType().Name.EndsWith("Details") || m.GetType().Name.EndsWith("Panel") || m.GetType().Name.EndsWith("Controller") || m is NotificationWidget || m is BarrierTimerBar || m is OptionsButton || m is ProgressionEditor;
 
     static T Find<T>(string name) where T : Component =>
         FindAll<T>(name).LastOrDefault() ?? throw new ArgumentException("no active " + typeof(T).Name + " " + name);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using I2.Loc;
 using PeldaNor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -23,6 +24,7 @@ namespace PeldaNor.Tests
         {
             Engine.Reset();
             Engine.Quiet = true;
+            LocalizationManager.CurrentLanguageCode = "en";
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "peldanor-test-" + Guid.NewGuid());
             Directory.CreateDirectory(Application.persistentDataPath);
         }

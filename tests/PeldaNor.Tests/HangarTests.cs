@@ -98,7 +98,7 @@ namespace PeldaNor.Tests
             Press(offers[0]);
             Assert.Equal(0, progression.Currency.GetCurrentCredits());
             Assert.Single(progression.UnitUpgrade.GetUpgradeIds());
-            Assert.Equal("ShopService/UpgradePurchasedMessage I", Notification());
+            Assert.Equal("Purchased UnitUpgrade/HealthAmountIncreaseUpgrade I", Notification());
 
             StartPlayer();
             Assert.Single(Progression().UnitUpgrade.GetUpgradeIds());
@@ -121,6 +121,25 @@ namespace PeldaNor.Tests
             Assert.DoesNotContain(5, progression.ShipLoadoutUpgrade.GetOwnedUpgradeIds());
             Assert.Equal(5100, progression.Currency.GetCurrentCredits());
             Assert.Empty(Buttons("buyButton"));
+        }
+
+        [Fact]
+        public void TheShipStatisticsShowTheShipsHealthInEnglishAndInSpanishAfterTheSettingsSpanishButton()
+        {
+            StartHangar(0);
+            Click("shipStatisticsButton");
+            int health = Object.FindObjectOfType<Ship>().GetComponent<HealthComponent>().maxHealth;
+            Assert.Equal("HEALTH " + health, Find<Text>("shipHealthLabel").text);
+
+            StartPlayer();
+            Progression().Combat.TutorialCompleted = true;
+            Click("settingsButton");
+            Click("spanishButton");
+            Click("backButton");
+            Click("startButton");
+            Wait(0.5f);
+            Click("shipStatisticsButton");
+            Assert.Equal("SALUD " + health, Find<Text>("shipHealthLabel").text);
         }
 
         [Fact]
