@@ -57,8 +57,11 @@ public class CountdownTimer : MonoBehaviour
         {
             StopCoroutine(updateTimeLeftCoroutine);
         }
-        // Resets to the previous totalTime; StartCountdown then overwrites both values.
+        // Resets to the previous totalTime and to not started; StartCountdown then overwrites
+        // these values.
         timeLeft = totalTime;
+        started = false;
+        paused = true;
     }
 
     public void Pause()

@@ -61,6 +61,7 @@ public class IconGenerator : MonoBehaviour
         Destroy(rt);
         
         byte[] bytes = texture.EncodeToPNG();
+        Destroy(texture);
         // Written relative to the process working directory, named after the prefab in lower case.
         File.WriteAllBytes("upgrade_" + upgrade.name.ToLower() + ".png", bytes);
     }

@@ -61,6 +61,21 @@ namespace PeldaNor.Tests
         }
 
         [Fact]
+        public void AShipDestroyedWhileItsWeaponChargesFiresNothing()
+        {
+            StartWorld(new RangedWeaponSystem());
+            var laser = Laser(energyCost: 0, cooldown: 0.1f);
+            laser.GetComponent<RangedWeaponComponent>().activationDuration = 0.5f;
+            var ship = NewShip(Enemy, weapon: laser);
+            Run(0.2f);
+
+            WeaponLogic.TriggerRangedWeapons(Context.SystemEventBus, ship);
+            Object.Destroy(ship.gameObject);
+            Run(1f);
+            Assert.Empty(Object.FindObjectsOfType<Projectile>());
+        }
+
+        [Fact]
         public void ARepairSkillHealsAndIsRefusedOnCooldownOrWithoutEnergy()
         {
             StartWorld(new SkillWeaponSystem());

@@ -86,6 +86,28 @@ namespace PeldaNor.Tests
         }
 
         [Fact]
+        public void APlayerKilledInTheFrameOfTheLastTargetsDeathFailsTheMissionOnly()
+        {
+            PlayerProgression progression = StartHangar(0);
+            progression.Combat.LastMissionUnlocked = 1;
+            Click("selectMissionButton");
+            Press(Buttons("button")[1]);
+            Click("startButton");
+            // Difficulty 1: two targets, the first after 12.5 s, then one every 9 s.
+            Wait(13f);
+            GameObject player = Object.FindObjectOfType<PlayerComponent>().gameObject;
+            Hit(Object.FindObjectOfType<DestroyTargetGoalComponent>().gameObject, player);
+            Wait(9.5f);
+
+            Hit(Object.FindObjectOfType<DestroyTargetGoalComponent>().gameObject, player);
+            Hit(player, null);
+            Wait(3f);
+            Assert.NotNull(Object.FindObjectOfType<PlayerDeadDialog>());
+            Assert.Null(Object.FindObjectOfType<MissionCompletedDialog>());
+            Assert.Equal(1, progression.Combat.LastMissionUnlocked);
+        }
+
+        [Fact]
         public void AnUpgradeIsBoughtWithEnoughCreditsAndRefusedWithTooFew()
         {
             PlayerProgression progression = StartHangar(400);

@@ -88,6 +88,28 @@ namespace PeldaNor.Tests
         }
 
         [Fact]
+        public void AScoreOfAPlayerWithoutAccountIsKeptPending()
+        {
+            GSStandInStore.Reset();
+            StartGame();
+
+            Context.ScoreService.SaveScore(new Score { score = 800 }, null);
+            Run(0.2f);
+            Assert.Equal(800, Assert.Single(PendingScores()).score);
+        }
+
+        [Fact]
+        public void PendingScoresStayWhenTheLeaderboardIsSaved()
+        {
+            var repository = new SaveScoreRepository(Path.Combine(Application.persistentDataPath, "score.save"));
+            repository.SavePendingScore(new Score { score = 800 });
+
+            repository.SaveScores(new List<RankedScore> { new RankedScore { rank = 1, playerName = "Ann", score = 1200 } });
+            Assert.Equal(800, Assert.Single(repository.GetPendingScores()).score);
+            Assert.Equal(1200, Assert.Single(repository.GetSavedScores()).score);
+        }
+
+        [Fact]
         public void UnsentScoreIsKeptPendingAndSentOnNextCall()
         {
             GSStandInStore.Reset();

@@ -55,6 +55,28 @@ namespace PeldaNor.Tests
             Assert.Equal("PlayerHome", Scene());
         }
 
+        /// <summary>A type that is not the game's: a save file that names it is refused before it is built.</summary>
+        [System.Serializable]
+        private class Stranger
+        {
+            public static bool Built;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext context) => Built = true;
+        }
+
+        [Fact]
+        public void ASaveFileReplacedByAnotherTypeIsNotBuiltAndTheGameStartsAfresh()
+        {
+            using (var file = File.Create(Path.Combine(Application.persistentDataPath, "player.save")))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(file, new Stranger());
+
+            StartPlayer();
+            Assert.False(Stranger.Built);
+            Assert.Equal("MainMenu", Scene());
+            Assert.False(Context.PlayerService.Session().GetPlayerProgression().Combat.TutorialCompleted);
+        }
+
         [Fact]
         public void ACodeEnteredInTheDialogChangesTheSavedProgression()
         {

@@ -6,17 +6,27 @@ namespace PeldaNor.Tests
 {
     public class SystemTests : GameTest
     {
+        /// <summary>Ticks the World in its Update, as the scene roots do.</summary>
+        private class SceneRoot : MonoBehaviour
+        {
+            private void Update() => Context.World.Update();
+        }
+
         [Fact]
         public void LifespanDestroysItsObjectOnceElapsed()
         {
             StartWorld(new LifespanSystem());
+            new GameObject("SceneRoot").AddComponent<SceneRoot>();
             var shot = new GameObject("Shot");
             shot.AddComponent<LifespanComponent>().lifespan = 1f;
+            int expired = 0;
+            Context.SystemEventBus.LifespanExpiredEvent.Subscribe(e => expired++);
 
-            Run(0.8f);
+            Wait(0.8f);
             Assert.False(shot == null);
-            Run(0.4f);
+            Wait(0.4f);
             Assert.True(shot == null);
+            Assert.Equal(1, expired);
         }
 
         [Fact]

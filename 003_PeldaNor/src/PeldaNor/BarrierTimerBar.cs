@@ -110,14 +110,14 @@ namespace PeldaNor
 
         /// <summary>
         /// Only weapons owned by the player drive this bar; spawned archetypes without a lifespan
-        /// are ignored.
+        /// or without a scale over time are ignored.
         /// </summary>
         void OnSpawnWeaponFired(SpawnWeaponFiredEventData eventData) {
             if (eventData.weaponComponent.owner.GetComponent<PlayerComponent>() != null) {
                 LifespanComponent lifespanComponent = eventData.archetypeSpawned.GetComponent<LifespanComponent>();
-                // May be null; UpdateBarrierActive then reads scaleDuration from it.
+                // UpdateBarrierActive reads scaleDuration from it, and its shrink starts the recharge.
                 ScaleOverTimeComponent scaleOverTimeComponent = eventData.archetypeSpawned.GetComponent<ScaleOverTimeComponent>();
-                if (lifespanComponent != null) {
+                if (lifespanComponent != null && scaleOverTimeComponent != null) {
                     SetBarrierStateActive(eventData.weaponComponent, lifespanComponent, scaleOverTimeComponent);
                 }
             }

@@ -27,6 +27,7 @@ namespace PeldaNor
 
         private int targetsSpawned;
         private int targetsDestroyed;
+        private bool goalAchieved;
         private Coroutine spawnCoroutine;
 
         private void Start()
@@ -143,7 +144,7 @@ namespace PeldaNor
         private void SetReward(Ship ship)
         {
             if (Configuration.reward != null && Configuration.rewardChance > 0 &&
-                UnityEngine.Random.Range(1, 100) <= Configuration.rewardChance)
+                UnityEngine.Random.Range(1, 101) <= Configuration.rewardChance)
             {
                 ship.gameObject.AddComponent<OnDeadDropLootComponent>().lootDrop = Configuration.reward;
             }
@@ -155,6 +156,7 @@ namespace PeldaNor
 
         private void GoalAchieved(PlayerComponent playerComponent)
         {
+            goalAchieved = true;
             SystemEventBus.GoalAchievedEvent.Invoke(new GoalAchievedEventData());
             // The player must have a JumpDrive component.
             playerComponent.GetComponent<JumpDrive>().Trigger();
@@ -177,11 +179,10 @@ namespace PeldaNor
                     totalTargetsToDestroy = Configuration.targetsToDestroy
                 });
 
-                // Uses >= so targets killed after the goal still meet it, and GoalAchieved runs
-                // again on each of those kills.
-                if (targetsDestroyed >= Configuration.targetsToDestroy)
+                // goalAchieved makes targets killed after the goal meet it no more; the first
+                // registered player jumps.
+                if (!goalAchieved && targetsDestroyed >= Configuration.targetsToDestroy && Context.GameHelper.PlayerComponents.Count > 0)
                 {
-                    // Requires at least one registered player; the first one is used.
                     GoalAchieved(Context.GameHelper.PlayerComponents[0]);
                 }
             }

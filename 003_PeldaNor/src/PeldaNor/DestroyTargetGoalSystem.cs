@@ -168,9 +168,9 @@ namespace PeldaNor
 
         private void SetReward(Ship ship)
         {
-            // Random.Range with int arguments excludes 100, so a roll runs from 1 to 99. Example:
-            // a rewardChance of 30 rewards 30 rolls out of 99.
-            if (Configuration.reward != null && Configuration.rewardChance > 0 && Random.Range(1, 100) <= Configuration.rewardChance)
+            // Random.Range with int arguments excludes its upper bound, so a roll runs from 1 to 100.
+            // Example: a rewardChance of 30 rewards 30 rolls out of 100.
+            if (Configuration.reward != null && Configuration.rewardChance > 0 && Random.Range(1, 101) <= Configuration.rewardChance)
             {
                 ship.gameObject.AddComponent<LootDropComponent>().lootDrop = Configuration.reward;
             }

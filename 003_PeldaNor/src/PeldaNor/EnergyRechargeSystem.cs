@@ -35,13 +35,14 @@ namespace PeldaNor {
 		}
 
 		private void RechargeEnergy(EnergyComponent energyComponent) {
-			// Clamped to maxEnergy, e.g. 95 + 10 with max 100 gives 100, yet the event still
-			// reports rechargeAmount 10, not the 5 actually added.
+			// Clamped to maxEnergy, e.g. 95 + 10 with max 100 gives 100, and the event reports the 5
+			// actually added.
+			int energyBefore = energyComponent.currentEnergy;
 			energyComponent.currentEnergy = Mathf.Min(
 				energyComponent.currentEnergy + energyComponent.rechargeAmount, energyComponent.maxEnergy);
 			energyComponent.lastRechargeTime = Clock.GetNormalizedTime();
 			SystemEventBus.EnergyRechargedEvent.Invoke(new EnergyRechargedEventData {
-				energyComponent = energyComponent, energyRecharged = energyComponent.rechargeAmount
+				energyComponent = energyComponent, energyRecharged = energyComponent.currentEnergy - energyBefore
 			});
 		}
 	}

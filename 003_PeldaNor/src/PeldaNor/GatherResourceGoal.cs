@@ -15,6 +15,7 @@ namespace PeldaNor
     {
         private int resourcesGathered;
         private bool canAddLoot;
+        private bool goalAchieved;
         private Coroutine updateTimerCoroutine;
         protected override void Initialize() {
             // Subscriptions are made here and released in OnDestroy so the bus holds no handler
@@ -48,8 +49,8 @@ namespace PeldaNor
         private IEnumerator UpdateTime() {
             yield return new WaitForSeconds(Configuration.delay);
             while (true) {
-                // The flag is set and never cleared, so after the first delay every asteroid spawn
-                // is eligible for a resource drop.
+                // The flag is set once every waitTime and cleared by the drop it allows, so drops
+                // are at most one per waitTime.
                 canAddLoot = true;
                 yield return new WaitForSeconds(Configuration.waitTime);
             }
@@ -57,6 +58,7 @@ namespace PeldaNor
         }
 
         private void GoalAchieved(PlayerComponent playerComponent) {
+            goalAchieved = true;
             // notify itself so it can sign up goal via Goals
             SystemEventBus.GoalAchievedEvent.Invoke(new GoalAchievedEventData());
 
@@ -75,6 +77,7 @@ namespace PeldaNor
 
                 // Replaces any loot drop the asteroid already had with the resource drop.
                 dropLootComponent.lootDrop = Configuration.resourceLootDrop;
+                canAddLoot = false;
             }
         }
 
@@ -86,9 +89,8 @@ namespace PeldaNor
                     totalResourcesToGather = Configuration.resourcesToGather
                 });
 
-                if (resourcesGathered >= Configuration.resourcesToGather) {
-                    // Each pickup at or past the target triggers again; this indexes
-                    // PlayerComponents and throws when no player is left.
+                // Pickups past the target meet it no more, and without a player no one jumps.
+                if (!goalAchieved && resourcesGathered >= Configuration.resourcesToGather && Context.GameHelper.PlayerComponents.Count > 0) {
                     GoalAchieved(Context.GameHelper.PlayerComponents[0]);
                 }
             }

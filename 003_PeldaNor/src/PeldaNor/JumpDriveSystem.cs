@@ -41,8 +41,6 @@ namespace PeldaNor {
             jumpDriveComponent.gameObject.AddComponent<LifespanComponent>().lifespan = jumpDriveComponent.activationDuration + 0.15f; // offset to match animation ending
 
             jumpDriveComponent.lastActivationTime = Clock.GetNormalizedTime();
-            // A set, so triggering twice keeps one entry but resets lastActivationTime and adds
-            // components again.
             activatedJumpDriveComponents.Add(jumpDriveComponent);
             SystemEventBus.JumpDriveActivatedEvent.Invoke(new JumpDriveActivatedEventData { jumpDriveComponent = jumpDriveComponent });
         }
@@ -54,7 +52,11 @@ namespace PeldaNor {
         }
 
         private void OnJumpDriveTriggered(JumpDriveTriggeredEventData eventData) {
-            ActivateJumpDrive(eventData.jumpDriveComponent);
+            // A ship without a jump drive does not jump, and a drive already activated keeps its
+            // first activation.
+            if (eventData.jumpDriveComponent != null && !activatedJumpDriveComponents.Contains(eventData.jumpDriveComponent)) {
+                ActivateJumpDrive(eventData.jumpDriveComponent);
+            }
         }
     }
 }

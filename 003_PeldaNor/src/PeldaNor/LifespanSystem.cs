@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace PeldaNor
@@ -47,7 +48,8 @@ namespace PeldaNor
 
         public override void Update()
         {
-            foreach (LifespanComponent lifespanComponent in lifespanComponents)
+            // Iterates a copy because expired lifespans are removed inside the loop.
+            foreach (LifespanComponent lifespanComponent in lifespanComponents.ToList())
             {
                 DestroyExpired(lifespanComponent);
             }
@@ -61,10 +63,11 @@ namespace PeldaNor
         {
             float timeLeft = ComponentLogic.GetTimeLeft(lifespanComponent, Clock.GetNormalizedTime());
 
-            // Once expired, this runs again each frame until the component is unregistered, so
-            // Destroy and the event can repeat.
+            // Once expired, the lifespan leaves the set, so Destroy and the event happen once
+            // although the object stays until its destroy runs.
             if (timeLeft <= 0)
             {
+                lifespanComponents.Remove(lifespanComponent);
                 Object.Destroy(lifespanComponent.gameObject, Time.deltaTime);
 
                 SystemEventBus.LifespanExpiredEvent.Invoke(new LifespanExpiredEventData

@@ -24,10 +24,12 @@ namespace PeldaNor
             if (typeof(OffScreenIndicatorComponent).IsInstanceOfType(component))
             {
                 OffScreenIndicatorComponent offScreenIndicatorComponent = (OffScreenIndicatorComponent)component;
+                FindCanvas();
 
-                // A target that is already visible, or that registers before any player exists,
-                // gets no marker. Its component is removed instead of being tracked.
-                if (UiLogic.IsOnScreen(camera, offScreenIndicatorComponent.gameObject) || playerComponents.Count == 0)
+                // A target that is already visible, or that registers before any player exists or
+                // in a scene without a canvas, gets no marker. Its component is removed instead of
+                // being tracked.
+                if (canvas == null || UiLogic.IsOnScreen(camera, offScreenIndicatorComponent.gameObject) || playerComponents.Count == 0)
                 {
                     GameObject.Destroy(offScreenIndicatorComponent); // Undo AddComponent
                 }
@@ -70,8 +72,8 @@ namespace PeldaNor
 
         public override void Update()
         {
-            // The canvas and camera are looked up lazily on the first update. Once a lookup finds
-            // no canvas, it is never retried.
+            // The canvas and camera are looked up lazily on the first update or registration. Once
+            // a lookup finds no canvas, it is never retried.
             FindCanvas();
 
             foreach (OffScreenIndicatorComponent offScreenIndicatorComponent in offScreenIndicatorComponents)

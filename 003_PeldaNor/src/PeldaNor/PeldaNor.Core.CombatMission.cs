@@ -155,9 +155,11 @@ namespace PeldaNor
 
     /// <summary>
     /// The reward, booster and tutorial flag are computed now, before CompleteCurrentMission
-    /// changes progression. The coroutine only receives these values.
+    /// changes progression. The coroutine only receives these values. The mission is settled once:
+    /// a player death after the goal no longer fails it.
     /// </summary>
     private void OnGoalAchieved(GoalAchievedEventData eventData) {
+      Context.SystemEventBus.PlayerDeadEvent.Unsubscribe(OnPlayerDead);
       StartCoroutine(
         ShowMissionCompletedDialogCoroutine(
           Context.PlayerService.CalculateCompletedMissionReward(
@@ -173,9 +175,10 @@ namespace PeldaNor
 
     /// <summary>
     /// As on success, the reward is calculated from the pre-failure state before FailCurrentMission
-    /// records the result.
+    /// records the result, and a goal reached after the death no longer completes the mission.
     /// </summary>
     private void OnPlayerDead(PlayerDeadEventData eventData) {
+      Context.SystemEventBus.GoalAchievedEvent.Unsubscribe(OnGoalAchieved);
       StartCoroutine(
         ShowPlayerDeadDialogCoroutine(
           Context.PlayerService.CalculateFailedMissionReward(

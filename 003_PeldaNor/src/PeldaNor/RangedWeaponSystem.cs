@@ -31,6 +31,11 @@ namespace PeldaNor {
             if (activatedWeapons.Count > 0) {
                 foreach (var activatedWeapon in activatedWeapons.ToList()) { // ToList to avoid modification exception
                     var weapon = activatedWeapon.component;
+                    if (weapon == null) {
+                        // The weapon went with its ship while charging, so its shot is dropped.
+                        activatedWeapons.Remove(activatedWeapon);
+                        continue;
+                    }
                     // A charging weapon fires on the first update where activation time plus
                     // activationDuration has been reached. For example, activating at 10.0 with a
                     // duration of 0.5 fires on the first update at or after 10.5.

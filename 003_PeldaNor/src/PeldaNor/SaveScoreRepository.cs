@@ -30,12 +30,11 @@ namespace PeldaNor
         }
 
         /// <summary>
-        /// Replaces the cached scores and sync time but builds a new save object without pending
-        /// scores, so any queued pending scores are dropped from the file.
+        /// Replaces the cached scores and sync time; the queued pending scores are kept.
         /// </summary>
         public void SaveScores(List<RankedScore> scores, long time)
         {
-            saveManager.Save(new ScoreSaveGame { scores = scores, syncTime = time });
+            saveManager.Save(new ScoreSaveGame { scores = scores, syncTime = time, pendingScores = GetPendingScores() });
         }
 
         public List<RankedScore> GetSavedScores()

@@ -16,6 +16,7 @@ namespace PeldaNor {
 
         EnergyComponent energyComponent;
         bool showLabel;
+        Coroutine showValueCoroutine;
 
         public void SetEnergyComponent(EnergyComponent energyComponent) {
             this.energyComponent = energyComponent;
@@ -59,7 +60,11 @@ namespace PeldaNor {
 
         void ShowEnergyValueAgainIn(float time) {
             showLabel = false;
-            StartCoroutine(ShowEnergyValueCoroutine(time));
+            // A later pickup keeps its amount for the whole time, so the earlier wait is dropped.
+            if (showValueCoroutine != null) {
+                StopCoroutine(showValueCoroutine);
+            }
+            showValueCoroutine = StartCoroutine(ShowEnergyValueCoroutine(time));
         }
 
         System.Collections.IEnumerator ShowEnergyValueCoroutine(float time) {

@@ -16,6 +16,7 @@ namespace PeldaNor {
 
         HealthComponent healthComponent;
         bool showLabel;
+        Coroutine showValueCoroutine;
 
         public void SetHealthComponent(HealthComponent healthComponent) {
             this.healthComponent = healthComponent;
@@ -56,7 +57,11 @@ namespace PeldaNor {
 
         void ShowEnergyValueAgainIn(float time) {
             showLabel = false;
-            StartCoroutine(ShowHealthValueCoroutine(time));
+            // A later pickup keeps its amount for the whole time, so the earlier wait is dropped.
+            if (showValueCoroutine != null) {
+                StopCoroutine(showValueCoroutine);
+            }
+            showValueCoroutine = StartCoroutine(ShowHealthValueCoroutine(time));
         }
 
         System.Collections.IEnumerator ShowHealthValueCoroutine(float time) {

@@ -48,6 +48,8 @@ namespace PeldaNor {
                 shipEnergyBar.ShipDestroyed();
                 shipHealthBar.SetHealthComponent(null);
                 shipEnergyBar.SetEnergyComponent(null);
+                shipHealthComponent = null;
+                shipEnergyComponent = null;
             }
         }
 

@@ -124,15 +124,18 @@ namespace PeldaNor {
 		/// <param name="shipUpgrades">Collection of owned ship upgrades.</param>
 		public void Show(Ship ship, List<UnitUpgrade> unitUpgrades = null,
 			List<ShipLoadoutUpgrade> shipLoadoutUpgrades = null, List<ShipUpgrade> shipUpgrades = null) {
+			// Shown again after Hide; a dialog that starts inactive runs its Awake here.
+			gameObject.SetActive(true);
 			// 0.5 weights screen width and height equally while the panel is open. Hide restores
 			// the value saved in Awake.
 			canvasScaler.matchWidthOrHeight = 0.5f;
 			this.ship = ship;
-			this.unitUpgrades = unitUpgrades;
+			// No unit upgrades given is an empty list, because the ship and upgrade sections
+			// enumerate it.
+			this.unitUpgrades = unitUpgrades ?? new List<UnitUpgrade>();
 			this.shipUpgrades = shipUpgrades;
 			// A null loadout list leaves all three lists null, and the turret, shield and support
-			// sections then keep their previous texts. unitUpgrades has no such guard, because the
-			// ship and upgrade sections enumerate it unconditionally.
+			// sections then keep their previous texts.
 			turretUpgrades = shipLoadoutUpgrades?.OfType<TurretUpgrade>().ToList();
 			shieldUpgrades = shipLoadoutUpgrades?.OfType<SpawnWeaponUpgrade>().ToList();
 			supportUpgrades = shipLoadoutUpgrades?.OfType<SkillWeaponUpgrade>().ToList();

@@ -133,7 +133,7 @@ namespace PeldaNor
                 NotifyUpgradeSold(upgrade.Name);
                 gameEventBus.PlayerCurrencyUpdatedEvent.Invoke(new PlayerCurrencyUpdatedEventData());
 
-                AnalyticsTracker.TrackEvent("SellShipUpgrade", id.ToString());
+                AnalyticsTracker.TrackEvent("SellShipLoadoutUpgrade", id.ToString());
             }
 
             return upgradeSold;

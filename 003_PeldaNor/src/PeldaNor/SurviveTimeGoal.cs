@@ -58,8 +58,10 @@ namespace PeldaNor
         }
 
         private void OnPlayerSpawned(PlayerSpawnedEventData eventData) {
-            // Each spawn starts a new timer without stopping the previous one; only the latest is
-            // stored for OnPlayerDead to stop.
+            // Each spawn restarts the timer, so only one runs for OnPlayerDead to stop.
+            if (updateTimeCoroutine != null) {
+                StopCoroutine(updateTimeCoroutine);
+            }
             updateTimeCoroutine = StartCoroutine(UpdateTime());
         }
 

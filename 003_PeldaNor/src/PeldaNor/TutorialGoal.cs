@@ -47,13 +47,14 @@ namespace PeldaNor
                 StopCoroutine(updateTutorialCoroutine);
             }
             // Setting a new configuration stops the running loop and starts a fresh one, which
-            // rebuilds the message queue and marker set and resets the asteroid count.
+            // rebuilds the message queue and resets the asteroid count; markers already shown stay
+            // tracked.
             updateTutorialCoroutine = StartCoroutine(UpdateTutorial());
         }
 
         private IEnumerator UpdateTutorial()
         {
-            arrowIndicatorComponents = new HashSet<ArrowIndicatorComponent>();
+            arrowIndicatorComponents = arrowIndicatorComponents ?? new HashSet<ArrowIndicatorComponent>();
             messagesLeft = new List<TutorialGoalSystemConfiguration.TutorialMessage>(Configuration.messages);
 
             FindCanvas();
@@ -140,10 +141,15 @@ namespace PeldaNor
 
         private void AddArrowMarker(GameObject gameObject, string message)
         {
+            // The marker is parented to the canvas found by FindCanvas; in a scene without one no
+            // marker is made.
+            if (canvas == null)
+            {
+                return;
+            }
+
             Lifespan lifespan = gameObject.GetComponent<Lifespan>();
 
-            // The marker is parented to the canvas found by FindCanvas, so this call needs that
-            // canvas to exist.
             ArrowMarker arrowMarker = Instantiate(Configuration.arrowMarker, canvas.transform, false);
             arrowMarker.Show(message);
 
@@ -187,8 +193,12 @@ namespace PeldaNor
         {
             UnitComponent unitComponent = eventData.spawnedUnit.GetComponent<UnitComponent>();
 
-            // GetComponent is called on unitComponent here, before the null check below.
-            unitComponent.GetComponent<Health>().OnDead += OnHealthDead;
+            // Units without a UnitComponent or a Health get no dead handler.
+            Health health = unitComponent != null ? unitComponent.GetComponent<Health>() : null;
+            if (health != null)
+            {
+                health.OnDead += OnHealthDead;
+            }
 
             if (unitComponent != null && unitComponent.unitType == UnitComponent.UnitType.Asteroid && asteroidsSpawned < ASTEROIDS_TO_SHOW_MARKER)
             {

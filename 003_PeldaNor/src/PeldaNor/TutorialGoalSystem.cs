@@ -155,6 +155,14 @@ namespace PeldaNor
 
         private void AddArrowMarker(GameObject gameObject, string message)
         {
+            // A unit can come before the first Update's search; in a scene without a canvas no
+            // marker is made.
+            FindCanvas();
+            if (canvas == null)
+            {
+                return;
+            }
+
             var lifespanComponent = gameObject.GetComponent<LifespanComponent>();
 
             // The marker goes under the canvas found by FindCanvas. Passing false places it in the

@@ -26,9 +26,10 @@ namespace PeldaNor
             var ship = gameObject.GetComponent<Ship>();
             var spawnWeaponComponents = new SpawnWeaponComponent[ship.spawnWeapons.Length];
             
-            // Only the first spawn weapon is copied and any other slots stay null; an empty array
-            // throws here.
-            spawnWeaponComponents[0] = ship.spawnWeapons[0].spawnWeaponComponent;
+            for (int i = 0; i < ship.spawnWeapons.Length; i++)
+            {
+                spawnWeaponComponents[i] = ship.spawnWeapons[i].spawnWeaponComponent;
+            }
 
             return spawnWeaponComponents;
         }

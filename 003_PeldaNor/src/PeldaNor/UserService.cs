@@ -25,6 +25,9 @@ namespace PeldaNor {
                 }, (error) => {
                     onFail?.Invoke();
                 });
+            } else {
+                // Without a saved user there is no login, which the caller learns as a failure.
+                onFail?.Invoke();
             }
         }
 
