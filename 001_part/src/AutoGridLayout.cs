@@ -20,8 +20,8 @@ public partial class AutoGridLayout : GridLayoutGroup
                 w = 1;
             }
             // childCount / w is float division, so CeilToInt rounds up: 7 children in 3 columns
-            // gives 3 rows. Zero children gives zero rows.
-            h = Mathf.CeilToInt(this.transform.childCount / w);
+            // gives 3 rows. Zero children still count one row.
+            h = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / w));
         }
         else
         {
@@ -30,7 +30,7 @@ public partial class AutoGridLayout : GridLayoutGroup
             {
                 h = 1;
             }
-            w = Mathf.CeilToInt(this.transform.childCount / h);
+            w = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / h));
         }
         // Space left for cells after gaps and padding; 3 rows with spacing 10 leave two gaps, 20
         // units.

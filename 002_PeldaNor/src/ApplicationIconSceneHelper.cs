@@ -105,6 +105,7 @@ public class ApplicationIconSceneHelper : MonoBehaviour
         Object.Destroy(renderTexture);
 
         var bytes = texture2D.EncodeToPNG();
+        Object.Destroy(texture2D);
         // The path is relative, so the file goes to the process working directory.
         var destination = file + ".png";
         File.WriteAllBytes(destination, bytes);

@@ -78,18 +78,24 @@ public class SelectShipDropdown : MonoBehaviour
 
     private void OnValueChanged(int selectedIndex)
     {
+        // The ship of the last swap is looked up now: at that swap it was not spawned yet, and the
+        // ship before it was still being destroyed.
+        if (instancedShip == null)
+        {
+            instancedShip = FindObjectOfType<Ship>();
+        }
         if (instancedShip != null)
         {
             DestroyInstancedShip();
         }
 
         // A fresh default configuration with only the player ship set; assigning it to the game
-        // mode is expected to spawn that ship, which is then looked up again.
+        // mode spawns that ship, which the next swap looks up.
         CombatGameModeConfiguration configuration = default(CombatGameModeConfiguration);
         configuration.PlayerSpawn.playerShip = GetShipByName(dropdown.options[selectedIndex].text);
         FindObjectOfType<GameMode>().Configuration = configuration;
 
-        instancedShip = FindObjectOfType<Ship>();
+        instancedShip = null;
     }
 
     private void OnPlayerSpawned(PlayerSpawnedEventData eventData)

@@ -42,7 +42,8 @@ namespace PeldaNor
 
         private void Start()
         {
-            // The as cast yields null when the current mission is not a combat configuration.
+            // The as cast yields null when the current mission is not a combat configuration, and
+            // the overrides then leave it alone.
             CombatGameModeConfiguration configuration = 
                 Context.PlayerService.Session().GetCurrentMission().GetConfiguration() as CombatGameModeConfiguration;
             
@@ -57,7 +58,7 @@ namespace PeldaNor
 
         private void OverrideFighterSpawn(CombatGameModeConfiguration configuration)
         {
-            if (fighterSpawn.active)
+            if (fighterSpawn.active && configuration != null)
             {
                 configuration.FighterEnemySpawn.delay = fighterSpawn.delay;
                 configuration.FighterEnemySpawn.frequency = fighterSpawn.frequency;
@@ -85,7 +86,7 @@ namespace PeldaNor
 
         private void OverrideCapitalSpawn(CombatGameModeConfiguration configuration)
         {
-            if (capitalSpawn.active)
+            if (capitalSpawn.active && configuration != null)
             {
                 configuration.CapitalEnemySpawn.delay = capitalSpawn.delay;
                 configuration.CapitalEnemySpawn.frequency = capitalSpawn.frequency;
