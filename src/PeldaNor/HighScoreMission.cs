@@ -1,5 +1,0 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-namespace PeldaNor {
-}

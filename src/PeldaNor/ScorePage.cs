@@ -1,5 +1,0 @@
-using UnityEngine;
-using GameSparks.Core;
-
-namespace PeldaNor {
-}
