@@ -1,6 +1,7 @@
 namespace PeldaNor
 {
     /// <summary>
+    /// Supplies the current time as a normalized value.
     /// Abstracts the time source so systems read normalized time without depending on World
     /// directly.
     /// </summary>
