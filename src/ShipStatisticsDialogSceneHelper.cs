@@ -24,24 +24,24 @@ public class ShipStatisticsDialogSceneHelper : MonoBehaviour
 
   private void Start()
   {
-    var shipStatistics = Instantiate(Context.EntityPrefabRepository.ship.sciFi.frigate.wyrm);
-    shipStatistics.transform.position = new Vector3(-0.1f, -0.15f, -0.3f);
-    shipStatistics.transform.rotation = Quaternion.Euler(0, 180, 0);
-    shipStatistics.transform.localScale = new Vector3(1.65f, 1.65f, 1.65f);
+    var ship = Instantiate(Context.EntityPrefabRepository.ship.sciFi.frigate.wyrm);
+    ship.transform.position = new Vector3(-0.1f, -0.15f, -0.3f);
+    ship.transform.rotation = Quaternion.Euler(0, 180, 0);
+    ship.transform.localScale = new Vector3(1.65f, 1.65f, 1.65f);
 
-    UnitLogic.Initialize(shipStatistics);
-    UnitLogic.DisableThrusters(shipStatistics);
+    UnitLogic.Initialize(ship);
+    UnitLogic.DisableThrusters(ship);
 
     var unitUpgrades = addUnitUpgrades ? Context.UpgradeService.GetUnitUpgrades() : new System.Collections.Generic.List<UnitUpgrade>();
     var shipLoadoutUpgrades = addShipLoadoutUpgrades ? Context.UpgradeService.GetShipLoadoutUpgrades() : defaultShipLoadoutUpgrades();
-    var shipUpgrade = addShipUpgrades ? Context.UpgradeService.GetShipUpgrades() : defaultShipUpgrades();
+    var shipUpgrades = addShipUpgrades ? Context.UpgradeService.GetShipUpgrades() : defaultShipUpgrades();
 
     var dialog = FindObjectOfType<ShipStatisticsDialog>();
     dialog.onExitSelected += OnExitSelected;
     dialog.onTurretSelected += OnTurretSelected;
     dialog.onShipSelected += OnShipSelected;
 
-    dialog.Show(shipStatistics, unitUpgrades, shipLoadoutUpgrades, shipUpgrade);
+    dialog.Show(ship, unitUpgrades, shipLoadoutUpgrades, shipUpgrades);
   }
 
   private System.Collections.Generic.List<ShipLoadoutUpgrade> defaultShipLoadoutUpgrades()

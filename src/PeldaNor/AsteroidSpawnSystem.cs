@@ -194,7 +194,7 @@ namespace PeldaNor
 
             Vector3 extents = spawnAreaComponent.extents;
             Vector3 startingPosition;
-            Vector3 lastToNewVector;
+            Vector3 newToLastVector;
             do
             {
                 startingPosition = spawnAreaComponent.center + new Vector3(
@@ -208,8 +208,8 @@ namespace PeldaNor
                     break;
                 }
 
-                lastToNewVector = lastSpawnPosition - startingPosition;
-            } while (Mathf.Abs(lastToNewVector.magnitude) < minSpawnDistance);
+                newToLastVector = lastSpawnPosition - startingPosition;
+            } while (Mathf.Abs(newToLastVector.magnitude) < minSpawnDistance);
 
             lastSpawnPosition = startingPosition;
             return startingPosition;

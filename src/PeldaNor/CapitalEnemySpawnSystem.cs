@@ -84,15 +84,15 @@ namespace PeldaNor
 			// 8 and returns that area anyway.
 			const int LOOPS = 8;
 			int currentLoops = 0;
-			CapitalEnemySpawnAreaComponent arenaComponent;
+			CapitalEnemySpawnAreaComponent spawnAreaComponent;
 			do
 			{
-				arenaComponent = spawnAreaComponents[Random.Range(0, spawnAreaComponents.Count)];
+				spawnAreaComponent = spawnAreaComponents[Random.Range(0, spawnAreaComponents.Count)];
 				currentLoops++;
-			} while (currentLoops < LOOPS && lastSpawnAreaComponent == arenaComponent);
+			} while (currentLoops < LOOPS && lastSpawnAreaComponent == spawnAreaComponent);
 
-			lastSpawnAreaComponent = arenaComponent;
-			return arenaComponent;
+			lastSpawnAreaComponent = spawnAreaComponent;
+			return spawnAreaComponent;
 		}
 
 		private int GetEnemiesToSpawn()
@@ -192,8 +192,8 @@ namespace PeldaNor
 		{
 			// The ship faces the area's forward direction when the player is in front of the area
 			// and is turned 180 degrees otherwise. Only the area's local z sign matters.
-			float zRotation = spawnAreaComponent.transform.InverseTransformPoint(GetTargetPosition(spawnAreaComponent)).z > 0 ? 0 : 180;
-			return Quaternion.Euler(0, zRotation, 0);
+			float yRotation = spawnAreaComponent.transform.InverseTransformPoint(GetTargetPosition(spawnAreaComponent)).z > 0 ? 0 : 180;
+			return Quaternion.Euler(0, yRotation, 0);
 		}
 	}
 }

@@ -110,9 +110,9 @@ namespace PeldaNor
         private void SpawnEnemy(CapitalEnemySpawnAreaComponent spawnAreaComponent)
         {
             Vector3 enemyStartingPosition = GetEnemyStartingPosition(spawnAreaComponent);
-            Ship couter = Configuration.targetShip.prefab;
+            Ship targetShipPrefab = Configuration.targetShip.prefab;
             Ship enemy = Object.Instantiate(
-                couter,
+                targetShipPrefab,
                 enemyStartingPosition,
                 GetEnemyStartingRotation(spawnAreaComponent, enemyStartingPosition)
                 );
@@ -134,7 +134,7 @@ namespace PeldaNor
 
             SystemEventBus.UnitSpawnedEvent.Invoke(new UnitSpawnedEventData()
             {
-                archetype = couter,
+                archetype = targetShipPrefab,
                 spawnedUnit = enemy.gameObject
             });
         }
@@ -162,8 +162,8 @@ namespace PeldaNor
 
         private Quaternion GetEnemyStartingRotation(CapitalEnemySpawnAreaComponent spawnAreaComponent, Vector3 startingPosition)
         {
-            float zRotation = spawnAreaComponent.transform.InverseTransformPoint(GetTargetPosition(spawnAreaComponent)).z > 0 ? 0 : 180;
-            return Quaternion.Euler(0, zRotation, 0);
+            float yRotation = spawnAreaComponent.transform.InverseTransformPoint(GetTargetPosition(spawnAreaComponent)).z > 0 ? 0 : 180;
+            return Quaternion.Euler(0, yRotation, 0);
         }
 
         private void SetReward(Ship ship)

@@ -21,10 +21,10 @@ namespace PeldaNor
 
         public override void Apply(GameObject gameObject)
         {
-            var ability = gameObject.GetComponent<RechargeOverTimeComponent>();
+            var rechargeOverTimeComponent = gameObject.GetComponent<RechargeOverTimeComponent>();
 
             // Changes that component's configuration, adding to any earlier bonuses.
-            ability.configuration.amount += amount;
+            rechargeOverTimeComponent.configuration.amount += amount;
         }
     }
 }

@@ -74,7 +74,7 @@ namespace PeldaNor
             return Configuration.amount + (increaseTimes * Configuration.amountIncrease);
         }
 
-        public AiShipConfiguration<AttackRunAiConfiguration> GetEnemyToSpawn(SpawnArea spawnAreaComponent) {
+        public AiShipConfiguration<AttackRunAiConfiguration> GetEnemyToSpawn(SpawnArea spawnArea) {
             AiShipConfiguration<AttackRunAiConfiguration> enemyToSpawn;
             // if the time passed > 0:30, approximately after the user has passed the sample
             if (Configuration.hardShip != null && TimePassed() > 30f && Random.value > 0.5) {

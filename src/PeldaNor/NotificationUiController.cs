@@ -73,7 +73,7 @@ namespace PeldaNor
       }
 
       activeNotification.notification = notification;
-      activeNotification.widget = Instantiate(GetWidgetType(notification), this.canvas.transform, false);
+      activeNotification.widget = Instantiate(GetWidgetPrefab(notification), this.canvas.transform, false);
       activeNotification.coroutine = StartCoroutine(HideNotificationIn(activeNotification, notification.Duration));
       activeNotification.widget.Show(notification);
     }
@@ -81,7 +81,7 @@ namespace PeldaNor
     /// <summary>
     /// Compares exact types, so a subclass of any of these falls through to the text widget.
     /// </summary>
-    private NotificationWidget GetWidgetType(INotification notification)
+    private NotificationWidget GetWidgetPrefab(INotification notification)
     {
       if (notification.GetType() == typeof(TextNotification))
       {

@@ -52,10 +52,10 @@ namespace PeldaNor {
             UpdateProgressBarValue();
             healthValueLabel.text = "+" + amount;
             // The repair amount stays for one second before the real health value returns.
-            ShowEnergyValueAgainIn(1);
+            ShowHealthValueAgainIn(1);
         }
 
-        void ShowEnergyValueAgainIn(float time) {
+        void ShowHealthValueAgainIn(float time) {
             showLabel = false;
             // A later pickup keeps its amount for the whole time, so the earlier wait is dropped.
             if (showValueCoroutine != null) {

@@ -345,18 +345,18 @@ namespace PeldaNor {
 		/// <param name="value">The value of which the string is appended.</param>
 		/// <returns>If the passed integer is greater 0, " (+value)" is appended, if it is negative, " (value)" is appended, the original text is returned otherwise.</returns>
 		private string AddModifier(string text, int value) {
-			string value01;
+			string result;
 
 			// For example, ("ARMOR 5", 3) gives "ARMOR 5 (+3)" and ("ARMOR 5", -2) gives "ARMOR 5
 			// (-2)". The minus sign comes from the int itself. Zero returns the text unchanged.
 			if (value > 0)
-				value01 = text + " (+" + value + ")";
+				result = text + " (+" + value + ")";
 			else if (value < 0)
-				value01 = text + " (" + value + ")";
+				result = text + " (" + value + ")";
 			else
-				value01 = text;
+				result = text;
 
-			return value01;
+			return result;
 		}
 
 		private void LoadSelectTurretDropdown() {

@@ -173,12 +173,12 @@ namespace PeldaNor
         /// </summary>
         public List<ShipUpgrade> GetAvailableShipUpgrades()
         {
-            PlayerShipUpgradeProgression playerProgression = playerService.Session().GetPlayerProgression().ShipUpgrade;
+            PlayerShipUpgradeProgression shipUpgradeProgression = playerService.Session().GetPlayerProgression().ShipUpgrade;
 
             var upgrades = new List<ShipUpgrade>();
             foreach (var upgrade in upgradeService.GetShipUpgrades())
             {
-                if (!playerProgression.GetOwnedUpgradeIds().Contains(upgrade.Id))
+                if (!shipUpgradeProgression.GetOwnedUpgradeIds().Contains(upgrade.Id))
                 {
                     upgrades.Add(upgrade);
                 }
@@ -191,12 +191,12 @@ namespace PeldaNor
 
         public List<ShipLoadoutUpgrade> GetAvailableShipLoadoutUpgrades()
         {
-            PlayerShipLoadoutUpgradeProgression playerProgression = playerService.Session().GetPlayerProgression().ShipLoadoutUpgrade;
+            PlayerShipLoadoutUpgradeProgression shipLoadoutUpgradeProgression = playerService.Session().GetPlayerProgression().ShipLoadoutUpgrade;
 
             var upgrades = new List<ShipLoadoutUpgrade>();
             foreach (var upgrade in upgradeService.GetShipLoadoutUpgrades())
             {
-                if (!playerProgression.GetOwnedUpgradeIds().Contains(upgrade.Id))
+                if (!shipLoadoutUpgradeProgression.GetOwnedUpgradeIds().Contains(upgrade.Id))
                 {
                     upgrades.Add(upgrade);
                 }
@@ -212,12 +212,12 @@ namespace PeldaNor
         /// </summary>
         public List<UnitUpgrade> GetAvailableUnitUpgrades()
         {
-            PlayerUnitUpgradeProgression playerProgression = playerService.Session().GetPlayerProgression().UnitUpgrade;
+            PlayerUnitUpgradeProgression unitUpgradeProgression = playerService.Session().GetPlayerProgression().UnitUpgrade;
 
             var upgrades = new List<UnitUpgrade>();
             foreach (var upgrade in upgradeService.GetUnitUpgrades())
             {
-                if (!playerProgression.GetUpgradeIds().Contains(upgrade.Id))
+                if (!unitUpgradeProgression.GetUpgradeIds().Contains(upgrade.Id))
                 {
                     upgrades.Add(upgrade);
                 }

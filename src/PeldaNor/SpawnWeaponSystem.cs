@@ -32,14 +32,14 @@ namespace PeldaNor
 		{
 			// This is a strict comparison. With lastActivationTime 5 and cooldown 2, firing
 			// succeeds only after time 7.
-			bool cooldown = Clock.GetNormalizedTime() > weaponComponent.lastActivationTime + weaponComponent.cooldown;
+			bool canFire = Clock.GetNormalizedTime() > weaponComponent.lastActivationTime + weaponComponent.cooldown;
 			// Energy is checked only once the cooldown has passed, so each failed trigger raises
 			// one failure event with one reason.
-			if(cooldown && energyComponent != null)
+			if(canFire && energyComponent != null)
 			{
 				if(energyComponent.currentEnergy < weaponComponent.energyCost)
 				{
-					cooldown = false;
+					canFire = false;
 					SystemEventBus.SpawnWeaponFailedEvent.Invoke(new SpawnWeaponFailedEventData
 					{
 						weaponComponent = weaponComponent,
@@ -47,7 +47,7 @@ namespace PeldaNor
 					});
 				}
 			}
-			else if(!cooldown)
+			else if(!canFire)
 			{
 				SystemEventBus.SpawnWeaponFailedEvent.Invoke(new SpawnWeaponFailedEventData
 				{
@@ -55,7 +55,7 @@ namespace PeldaNor
 					reason = SpawnWeaponFailedEventData.FailedReason.IN_COOLDOWN
 				});
 			}
-			return cooldown;
+			return canFire;
 		}
 
 		void FireWeapon(SpawnWeaponComponent weaponComponent, EnergyComponent energyComponent, Vector3 target)

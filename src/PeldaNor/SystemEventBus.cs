@@ -27,18 +27,14 @@ namespace PeldaNor {
         public readonly SystemEvent<JumpDriveActivatedEventData> JumpDriveActivatedEvent = new SystemEvent<JumpDriveActivatedEventData>();
         public readonly SystemEvent<JumpDriveFiredEventData> JumpDriveFiredEvent = new SystemEvent<JumpDriveFiredEventData>();
         public readonly SystemEvent<UnitSpawnedEventData> UnitSpawnedEvent = new SystemEvent<UnitSpawnedEventData>();
-        /// <summary>
-        /// This field and ConsumableRechargedEventData break the Event suffix pattern used by the
-        /// other fields; search by exact name when wiring handlers.
-        /// </summary>
-        public readonly SystemEvent<HealthRepairedEventData> HealthRepaired = new SystemEvent<HealthRepairedEventData>();
+        public readonly SystemEvent<HealthRepairedEventData> HealthRepairedEvent = new SystemEvent<HealthRepairedEventData>();
         public readonly SystemEvent<HealthDamagedEventData> HealthDamagedEvent = new SystemEvent<HealthDamagedEventData>();
         public readonly SystemEvent<HealthDeadEventData> HealthDeadEvent = new SystemEvent<HealthDeadEventData>();
         public readonly SystemEvent<SelfDestroyedOnDamageEventData> SelfDestroyedOnDamageEvent = new SystemEvent<SelfDestroyedOnDamageEventData>();
         public readonly SystemEvent<EnergyUsedEventData> EnergyUsedEvent = new SystemEvent<EnergyUsedEventData>();
         public readonly SystemEvent<EnergyRechargedEventData> EnergyRechargedEvent = new SystemEvent<EnergyRechargedEventData>();
         public readonly SystemEvent<ConsumableUsedEventData> ConsumableUsedEvent = new SystemEvent<ConsumableUsedEventData>();
-        public readonly SystemEvent<ConsumableRechargedEventData> ConsumableRechargedEventData = new SystemEvent<ConsumableRechargedEventData>();
+        public readonly SystemEvent<ConsumableRechargedEventData> ConsumableRechargedEvent = new SystemEvent<ConsumableRechargedEventData>();
         public readonly SystemEvent<LootDroppedEventData> LootDroppedEvent = new SystemEvent<LootDroppedEventData>();
         public readonly SystemEvent<LootDropPickUpTriggeredEventData> LootDropPickUpTriggeredEvent = new SystemEvent<LootDropPickUpTriggeredEventData>();
         public readonly SystemEvent<LootDropPickedUpEventData> LootDropPickedUpEvent = new SystemEvent<LootDropPickedUpEventData>();

@@ -22,28 +22,23 @@ namespace PeldaNor
         /// </summary>
         public static Vector3 GetScreenPosition(Camera camera, GameObject gameObject, float edgeMargin = 0)
         {
-            var worldPosition = new Vector3(
-                    gameObject.transform.position.x,
-                    gameObject.transform.position.y,
-                    gameObject.transform.position.z);
-
-            worldPosition = camera.WorldToViewportPoint(worldPosition);
+            var position = camera.WorldToViewportPoint(gameObject.transform.position);
 
             // Behind the camera the viewport point is mirrored, so it is flipped back and pushed
             // to the edge to point the right way.
-            if (worldPosition.z < 0)
+            if (position.z < 0)
             {
-                worldPosition.x = 1 - worldPosition.x;
-                worldPosition.y = 1 - worldPosition.y;
-                worldPosition.z = 0;
-                worldPosition = Vector3Maximize(worldPosition);
+                position.x = 1 - position.x;
+                position.y = 1 - position.y;
+                position.z = 0;
+                position = Vector3Maximize(position);
             }
 
-            worldPosition = camera.ViewportToScreenPoint(worldPosition);
-            worldPosition.x = Mathf.Clamp(worldPosition.x, edgeMargin, Screen.width - edgeMargin);
-            worldPosition.y = Mathf.Clamp(worldPosition.y, edgeMargin, Screen.height - edgeMargin);
+            position = camera.ViewportToScreenPoint(position);
+            position.x = Mathf.Clamp(position.x, edgeMargin, Screen.width - edgeMargin);
+            position.y = Mathf.Clamp(position.y, edgeMargin, Screen.height - edgeMargin);
 
-            return worldPosition;
+            return position;
         }
 
         /// <summary>
@@ -52,7 +47,6 @@ namespace PeldaNor
         /// </summary>
         private static Vector3 Vector3Maximize(Vector3 vector)
         {
-            var result = vector;
             // Starting at 0 means that if no component is positive the division is by zero.
             float max = 0;
 
@@ -60,7 +54,7 @@ namespace PeldaNor
             max = vector.y > max ? vector.y : max;
             max = vector.z > max ? vector.z : max;
 
-            return result / max;
+            return vector / max;
         }
     }
 }
