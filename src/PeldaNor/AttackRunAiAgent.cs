@@ -171,7 +171,7 @@ namespace PeldaNor
         {
             // DeltaAngle wraps across 0/360, so the turned amount stays correct, e.g. from 350 to
             // 125 it reads 135.
-            if (Mathf.Abs(Mathf.DeltaAngle(rotationStartAngle, Context.aiComponent.transform.rotation.eulerAngles.y)) >= angleToRotate / 1f)
+            if (Mathf.Abs(Mathf.DeltaAngle(rotationStartAngle, Context.aiComponent.transform.rotation.eulerAngles.y)) >= angleToRotate)
             {
                 currentAction = Action.Escaping;
                 movementComponent.angularVelocity.y = 0;

@@ -29,7 +29,7 @@ namespace PeldaNor
                                                     UiPrefabRepository uiPrefabRepository)
         {
             // Catalogue ids need not follow price order; shop lists sort by price when shown.
-            var temp = new Dictionary<int, ShipLoadoutUpgrade>
+            upgrades = new Dictionary<int, ShipLoadoutUpgrade>
             {
                 { 1, new TurretUpgrade(1, entityPrefabRepository.turret.sciFi.lightPlasmaBolt, KEY_TURRET_LIGHT_PLASMA_BOLT, uiPrefabRepository.turretUpgrade.lightPlasmaBolt, 100) }, // Turret
                 { 2, new SpawnWeaponUpgrade(2, entityPrefabRepository.spawnWeapon.sciFi.barrier, KEY_SPAWN_BARRIER_SHIELD, uiPrefabRepository.spawnWeaponUpgrade.barrierShield, 100) }, // Spawn weapon
@@ -43,7 +43,6 @@ namespace PeldaNor
                 { 10, new SkillWeaponUpgrade(10, entityPrefabRepository.skillWeapon.sciFi.overloadReactor, KEY_SUPPORT_OVERLOAD_REACTOR, uiPrefabRepository.skillWeaponUpgrade.overloadReactor, 500) } // Skill weapon
             };
 
-            upgrades = temp;
             // Built once and shared between calls, so callers that change it change the catalogue.
             upgradesAsList = new List<ShipLoadoutUpgrade>(upgrades.Values);
         }

@@ -19,7 +19,7 @@ namespace PeldaNor
         public InMemoryShipUpgradeRepository(EntityPrefabRepository entityPrefabRepository,
                                              UiPrefabRepository uiPrefabRepository)
         {
-            var temp = new Dictionary<int, ShipUpgrade>
+            upgrades = new Dictionary<int, ShipUpgrade>
             {
                 { 1, new ShipUpgrade(1, entityPrefabRepository.ship.sciFi.frigate.rhino, KEY_RHINO_UPGRADE, uiPrefabRepository.shipUpgrade.rhino, 0) },
                 { 2, new ShipUpgrade(2, entityPrefabRepository.ship.sciFi.frigate.wyrm, KEY_WYRM_UPGRADE, uiPrefabRepository.shipUpgrade.wyrm, 22500) },
@@ -27,7 +27,6 @@ namespace PeldaNor
                 { 4, new ShipUpgrade(4, entityPrefabRepository.ship.sciFi.frigate.predator, KEY_PREDATOR_UPGRADE, uiPrefabRepository.shipUpgrade.predator, 92500) }
             };
 
-            upgrades = temp;
             // The list is built once, so GetUpgrades always returns the same shared instance.
             upgradesAsList = new List<ShipUpgrade>(upgrades.Values);
         }

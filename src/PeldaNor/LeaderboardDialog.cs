@@ -86,8 +86,8 @@ namespace PeldaNor
             float elementsPerRow = 1;
             // With one element per row, the row equals the index. E.g. index 5 of 20 gives snap
             // 0.25 and a normalized position of 0.75.
-            int row = ((int)index / (int)elementsPerRow);
-            int totalRows = ((int)total / (int)elementsPerRow);
+            int row = (index / (int)elementsPerRow);
+            int totalRows = (total / (int)elementsPerRow);
 
             // An empty list makes totalRows 0. The float division then gives infinity times 0,
             // which is NaN, and Mathf.Min cannot clamp it.

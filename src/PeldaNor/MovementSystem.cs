@@ -42,8 +42,7 @@ namespace PeldaNor
             // axes.
             if (movementComponent.ignoreForwardVector)
             {
-                var movement = movementComponent.linearVelocity * Time.deltaTime;
-                movementComponent.transform.position += movement;
+                movementComponent.transform.position += movementComponent.linearVelocity * Time.deltaTime;
             }
             else
             {
