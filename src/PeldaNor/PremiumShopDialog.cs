@@ -65,9 +65,9 @@ namespace PeldaNor
         {
             if (Context.PremiumService.IsEnabled())
             {
-                SetAddCreditsValues(entry10kCredits, "sz_10k_credits", 10000);
-                SetAddCreditsValues(entry25kCredits, "sz_25k_credits", 25000);
-                SetAddCreditsValues(entry100kCredits, "sz_100k_credits", 100000);
+                SetAddCreditsValues(entry10kCredits, PremiumService.PRODUCT_ID_10k_CREDITS, 10000);
+                SetAddCreditsValues(entry25kCredits, PremiumService.PRODUCT_ID_25k_CREDITS, 25000);
+                SetAddCreditsValues(entry100kCredits, PremiumService.PRODUCT_ID_100k_CREDITS, 100000);
                 SetNoAdsValue(entryNoAds);
 
                 entry10kCredits.onPremiumProductSelected += OnPremiumProductSelected;
@@ -98,15 +98,15 @@ namespace PeldaNor
             if (Application.platform != RuntimePlatform.WebGLPlayer)
             {
                 entry.SetValue(
-                    "sz_no_ads",
+                    PremiumService.PRODUCT_ID_NO_ADS,
                     LocalizationUtils.LocalizeOrKey(KEY_NO_ADS_PRODUCT_TITLE).ToUpper(),
                     LocalizationUtils.LocalizeOrKey(KEY_NO_ADS_PRODUCT_DESCRIPTION),
-                    GetProductPrice("sz_no_ads")
+                    GetProductPrice(PremiumService.PRODUCT_ID_NO_ADS)
                 );
                 // SetValue always re-enables buying, so this must come after it to keep the button
                 // disabled for players who already own no-ads.
                 entryNoAds.CanBuy(!Context.PlayerService.Session().GetPlayerProgression().Premium.NoAds);
-                ValidateProduct(entry, "sz_no_ads");
+                ValidateProduct(entry, PremiumService.PRODUCT_ID_NO_ADS);
             }
             else
             {
@@ -173,7 +173,7 @@ namespace PeldaNor
         /// </summary>
         private void OnPremiumProductBought(PremiumProductBoughtEventData eventData)
         {
-            if (eventData.productId == "sz_no_ads")
+            if (eventData.productId == PremiumService.PRODUCT_ID_NO_ADS)
             {
                 entryNoAds.CanBuy(false);
             }

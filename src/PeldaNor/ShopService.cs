@@ -276,7 +276,7 @@ namespace PeldaNor
         /// </summary>
         private bool IsStartingShipUpgrade(int id)
         {
-            return id == 1;
+            return id == PlayerProgression.SHIP_RHINO_FRIGATE;
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace PeldaNor
         /// </summary>
         private bool IsStartingShipLoadoutUpgrade(int id)
         {
-            return id == 1 || id == 2;
+            return id == PlayerProgression.LOADOUT_PLASMA_TURRET || id == PlayerProgression.LOADOUT_BARRIER;
         }
 
         /// <summary>
