@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Timing;
+using MEC;
 
 namespace PeldaNor
 {

@@ -156,7 +156,7 @@ namespace PeldaNor
     /// <summary>
     /// The reward, booster and tutorial flag are computed now, before CompleteCurrentMission
     /// changes progression. The coroutine only receives these values. The mission is settled once:
-    /// a player death after the goal no longer fails it.
+    /// a player death after the goal does not fail it.
     /// </summary>
     private void OnGoalAchieved(GoalAchievedEventData eventData) {
       Context.SystemEventBus.PlayerDeadEvent.Unsubscribe(OnPlayerDead);
@@ -175,7 +175,7 @@ namespace PeldaNor
 
     /// <summary>
     /// As on success, the reward is calculated from the pre-failure state before FailCurrentMission
-    /// records the result, and a goal reached after the death no longer completes the mission.
+    /// records the result, and a goal reached after the death does not complete the mission.
     /// </summary>
     private void OnPlayerDead(PlayerDeadEventData eventData) {
       Context.SystemEventBus.GoalAchievedEvent.Unsubscribe(OnGoalAchieved);

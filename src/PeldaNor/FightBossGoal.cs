@@ -1,4 +1,4 @@
-using Timing;
+using MEC;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
