@@ -29,18 +29,18 @@ public class FireMissileButton : MonoBehaviour
     private void OnButtonClicked()
     {
         // Instantiate missile prefab
-        var go = Instantiate(missile);
+        var clone = Instantiate(missile);
         // Moves the missile 3 units back along its own z axis before it flies forward at 1.5 on z.
-        go.transform.Translate(0, 0, -3);
+        clone.transform.Translate(0, 0, -3);
 
         // Set velocity
-        go.movementComponent.linearVelocity.z = 1.5f;
+        clone.movementComponent.linearVelocity.z = 1.5f;
 
         // Set target
-        go.GetComponent<RotateToComponent>().targetEntity = target;
+        clone.GetComponent<RotateToComponent>().targetEntity = target;
 
         // Set faction
-        var faction = go.gameObject.AddComponent<FactionComponent>();
+        var faction = clone.gameObject.AddComponent<FactionComponent>();
         // Player faction, so the missile takes the player's side against the target.
         faction.faction = Context.EntityPrefabRepository.faction.player;
     }

@@ -60,11 +60,10 @@ public class LeaderboardDialogSceneHelper : MonoBehaviour
         var list = new List<RankedScore>();
         for (var i = 0; i < entries; ++i)
         {
-            var name = PLAYER_NAME_PREFIX + i;
             list.Add(new RankedScore
                      {
                          rank = i + 1,
-                         playerName = name,
+                         playerName = PLAYER_NAME_PREFIX + i,
                          missionDate = GameUtils.CurrentTimeMillis(),
                          score = i + 1
                      });

@@ -43,11 +43,11 @@ public class SelectShipDropdown : MonoBehaviour
     private Ship GetShipByName(string name)
     {
         Ship ship = null;
-        foreach (Ship iterator in ships)
+        foreach (Ship candidate in ships)
         {
-            if (iterator.gameObject.name.Equals(name))
+            if (candidate.gameObject.name.Equals(name))
             {
-                ship = iterator;
+                ship = candidate;
                 break;
             }
         }

@@ -131,10 +131,10 @@ namespace PeldaNor
                         };
                     }
 
-                    DestroyTargetGoal spawn = FindObjectOfType<DestroyTargetGoal>();
-                    if (spawn != null)
+                    DestroyTargetGoal goal = FindObjectOfType<DestroyTargetGoal>();
+                    if (goal != null)
                     {
-                        spawn.Configuration = destroyTargetGameMode.DestroyTargetGoal;
+                        goal.Configuration = destroyTargetGameMode.DestroyTargetGoal;
                     }
                 }
             }
@@ -159,10 +159,10 @@ namespace PeldaNor
                         };
                     }
 
-                    FightBossGoal spawn = FindObjectOfType<FightBossGoal>();
-                    if (spawn != null)
+                    FightBossGoal goal = FindObjectOfType<FightBossGoal>();
+                    if (goal != null)
                     {
-                        spawn.Configuration = fightBossGameMode.FightBossGoal;
+                        goal.Configuration = fightBossGameMode.FightBossGoal;
                     }
                 }
             }

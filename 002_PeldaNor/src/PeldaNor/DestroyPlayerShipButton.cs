@@ -24,9 +24,9 @@ namespace PeldaNor
             {
                 // A throwaway object with a collision and damage component is built so the damage
                 // has a source like a real impact.
-                GameObject collisionShip = new GameObject();
-                collisionShip.AddComponent<Collision>();
-                DamageOnCollision damageOnCollision = collisionShip.AddComponent<DamageOnCollision>();
+                GameObject damageGameObject = new GameObject();
+                damageGameObject.AddComponent<Collision>();
+                DamageOnCollision damageOnCollision = damageGameObject.AddComponent<DamageOnCollision>();
                 damageOnCollision.damage = 10000;
                 // 10000 damage is meant to be more than any ship's health, so one call destroys
                 // it.
