@@ -10,35 +10,34 @@ public partial class AutoGridLayout : GridLayoutGroup
     {
         base.CalculateLayoutInputHorizontal();
         //调整尺寸
-        float w = -1;
-        float h = -1;
+        float columns = -1;
+        float rows = -1;
         if (m_IsColumn)
         {
-            w = m_Column;
-            if (w <= 0)
+            columns = m_Column;
+            if (columns <= 0)
             {
-                w = 1;
+                columns = 1;
             }
-            // childCount / w is float division, so CeilToInt rounds up: 7 children in 3 columns
+            // childCount / columns is float division, so CeilToInt rounds up: 7 children in 3 columns
             // gives 3 rows. Zero children still count one row.
-            h = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / w));
+            rows = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / columns));
         }
         else
         {
-            h = m_Row;
-            if (h <= 0)
+            rows = m_Row;
+            if (rows <= 0)
             {
-                h = 1;
+                rows = 1;
             }
-            w = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / h));
+            columns = Mathf.Max(1, Mathf.CeilToInt(this.transform.childCount / rows));
         }
         // Space left for cells after gaps and padding; 3 rows with spacing 10 leave two gaps, 20
         // units.
-        float H = this.rectTransform.rect.height - ((h - 1) * spacing.y + (padding.top + padding.bottom)) ;
-        float W = this.rectTransform.rect.width - ((w - 1) * spacing.x + (padding.right+ padding.left));
+        float height = this.rectTransform.rect.height - ((rows - 1) * spacing.y + (padding.top + padding.bottom)) ;
+        float width = this.rectTransform.rect.width - ((columns - 1) * spacing.x + (padding.right+ padding.left));
 
-        Vector2 size = new Vector2(W / w, H / h);
-        this.cellSize = size;
+        this.cellSize = new Vector2(width / columns, height / rows);
     }
 
 
